@@ -10,8 +10,6 @@ using FluentNHibernate.Cfg.Db;
 using Inventories.DataAccess.Entities;
 using Inventories.DataAccess.Mappings;
 using Inventories.Domain.Export;
-using Inwentaryzator.Common.Exceptions;
-using Inwentaryzator.Common.Utils;
 using Inwentaryzator.Common.ViewDataContainers;
 using Inwentaryzator.Data.DBManagerModules;
 using Inwentaryzator.Data.Entities;
@@ -179,6 +177,8 @@ namespace Inwentaryzator.Data
                 .Database(SQLiteConfiguration.Standard.UsingFileWithPassword(dbFilename2, "<database-password>"))
                 .Mappings(m =>
                 {
+                    m.FluentMappings.Add<ProductCodeEntityMap>();
+                    m.FluentMappings.Add<UnitEntityMap>();
                 })
                 .ExposeConfiguration(cfg => cfg.SetProperty("connection.isolation", "ReadCommitted"))
                 .ExposeConfiguration(buildSchema2)
@@ -718,6 +718,29 @@ namespace Inwentaryzator.Data
                     .OrderBy(Projections.SqlFunction("length", NHibernateUtil.Int32, Projections.Property(() => productAlias.Code))).Asc
                     .ThenBy(() => productAlias.Code).Asc;
                 return allResults.List<object>();
+            }
+        }
+
+        public List<Inwentaryzator.DTO.InventoryExportRecord> GetInventoryExportRecords(bool onlyDiff)
+        {
+            using (var session = SessionFactory.OpenSession())
+            {
+                var result = from inventory in session.Query<InventoryRecord>()
+                    join products in session.Query<Product>() on inventory.Product.Id equals products.Id
+                    join units in session.Query<Unit>() on products.UnitId equals units.Id
+                    where !onlyDiff || inventory.WarehauseAmount != inventory.Amount
+                    select new Inwentaryzator.DTO.InventoryExportRecord
+                    {
+                        ProductCode = products.Code,
+                        ProductName = products.Name,
+                        InventoryAmount = inventory.Amount,
+                        InventoryUnitPrice = inventory.UnitPrice,
+                        InventoryUnitPrice2 = inventory.UnitPrice2,
+                        UnitShortName = units.ShortName,
+                        UnitName = units.Name,
+                        WarehauseAmount = inventory.WarehauseAmount
+                    };
+                return result.ToList().OrderBy(x => x.ProductCode.Length).ThenBy(x => x.ProductCode).ToList();
             }
         }
 

@@ -1,3 +1,5 @@
+using LicenseData = Inwentaryzator.Models.Licencing.LicenseData;
+
 namespace SolmeRix.LicenseModule
 {
     /// <summary>

@@ -1,4 +1,5 @@
 using CsvHelper.Configuration;
+using CsvConfiguration = CsvHelper.Configuration.Configuration;
 
 namespace Inventories.Domain.CommonParams {
     /// <summary>

@@ -29,5 +29,10 @@ namespace Inwentaryzator.Data.Common
             // An empty table gives -1 + 1, so the first id is 0.
             return increment + max + 1;
         }
+
+        public System.Threading.Tasks.Task<object> GenerateAsync(ISessionImplementor session, object obj, System.Threading.CancellationToken cancellationToken)
+        {
+            return System.Threading.Tasks.Task.FromResult(Generate(session, obj));
+        }
     }
 }

@@ -113,6 +113,36 @@ namespace Inwentaryzator.Data.DBManagerModules
         }
 
         /// <summary>
+        /// Stores the whole count (records, products, units, app data) compressed as a new archive.
+        /// </summary>
+        public void CreateBackup(string opName)
+        {
+            using (var session = _sessionFactory.OpenSession())
+            using (var transaction = session.BeginTransaction())
+            {
+                // Units and products are loaded first, so the records refer to them and not to proxies.
+                var backup = new BackupInventoryRecord
+                {
+                    Units = session.Query<Unit>().ToList(),
+                    Products = session.Query<Product>().ToList(),
+                    InventoryRecords = session.Query<InventoryRecord>().ToList(),
+                    AppDataRecords = session.Query<AppData>().ToList()
+                };
+                session.Save(new ArchiveInventory
+                {
+                    OpName = opName,
+                    CreatedAt = DateTime.Now,
+                    InventoryCount = backup.InventoryRecords.Count,
+                    TotalCountedAmount = Math.Round(backup.InventoryRecords.Sum(x => x.Amount * x.UnitPrice), 2),
+                    ProductsCount = backup.Products.Count,
+                    UnitsCount = backup.Units.Count,
+                    XmlInventory = backup.SerializeAndCompresZip()
+                });
+                transaction.Commit();
+            }
+        }
+
+        /// <summary>
         /// Deletes in a transaction; any failure, including a missing id, is rolled back and
         /// swallowed, so the caller is never told whether anything was deleted.
         /// </summary>

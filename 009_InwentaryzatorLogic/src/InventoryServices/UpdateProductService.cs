@@ -47,7 +47,7 @@ namespace Inwentaryzator.Logic.InventoryServices
             if (u != null) product.Unit = u;
             dbManager.ProductDb.AddOrUpdateProduct(product);
 
-            if (LicenseManager.Instance.LicenseStatusGetter == LicenseStatus.OnlineLicense &&
+            if (LicenseManager.Instance.LicenseStatusGetter == LicenseStatus.Valid &&
                 isCodeChanged)
             {
                 var rdc = new ProductRDC

@@ -6,10 +6,7 @@ using SolmeRix.Extensions;
 using Inwentaryzator.Data;
 using Inwentaryzator.DTO;
 using Inwentaryzator.Logic.InventoryExportImportModule;
-using Inwentaryzator.Logger;
 using Inwentaryzator.Models.CustomSettings;
-using Inwentaryzator.Models.Entities;
-using Inwentaryzator.Resources.Lang;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using PdfWriter = iTextSharp.text.pdf.PdfWriter;
@@ -195,7 +192,7 @@ namespace Inwentaryzator.Logic.PdfService
             }
 
             //Zaakceptuj wygenerowaną tablicę
-            table.Complete = true;
+            table.ElementComplete = true;
             document.Add(table);
         }
 

@@ -1,5 +1,6 @@
 using CsvHelper;
 using CsvHelper.Configuration;
+using CsvConfiguration = CsvHelper.Configuration.Configuration;
 using Inventories.Domain.CommonParams;
 using System.Collections.Generic;
 using System.IO;

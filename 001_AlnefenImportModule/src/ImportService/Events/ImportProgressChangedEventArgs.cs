@@ -1,0 +1,8 @@
+using System;
+
+namespace Alnefen.ImportModule.ImportService.Events
+{
+    public class ImportProgressChangedEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Inwentaryzator.LoggerModule;
+
+namespace Inwentaryzator.Common
+{
+    public enum Channels
+    {
+        CentralDB = LoggerChannels.CentralDB
+    }
+}
