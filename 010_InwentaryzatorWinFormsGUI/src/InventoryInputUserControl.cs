@@ -12,7 +12,6 @@ using Inwentaryzator.Presenter.ViewInterfaces;
 using Inventories.DataAccess.Entities;
 using Inwentaryzator.WinFormsGUI.CustomControls;
 using Inwentaryzator.WinFormsGUI.Dialogs;
-using Inwentaryzator.Logic.HelpersClasses.DataTablePrerender;
 
 namespace Inwentaryzator.WinFormsGUI
 {

@@ -1,3 +1,5 @@
+using System;
+
 namespace Inwentaryzator.Common.ViewDataContainers
 {
     public class InventoryVdc
@@ -8,5 +10,6 @@ namespace Inwentaryzator.Common.ViewDataContainers
         public double UnitPrice { get; set; }
         public double UnitPrice2 { get; set; }
         public string ProductName { get; set; }
+        public DateTime LastUpdate { get; set; }
     }
 }

@@ -65,7 +65,8 @@ namespace Inwentaryzator.Logic.DataContainerMapping
                     WarehauseAmount   = inventoryRecord.WarehauseAmount,
                     UnitPrice         = inventoryRecord.UnitPrice,
                     UnitPrice2        = inventoryRecord.UnitPrice2,
-                    ProductName       = productInventoryVdc.Name
+                    ProductName       = productInventoryVdc.Name,
+                    LastUpdate        = inventoryRecord.LastUpdate
                 };
                 productInventoryVdc.InventoryVDCList.Add(inventoryVDC);
             }
@@ -131,6 +132,8 @@ namespace Inwentaryzator.Logic.DataContainerMapping
                     {
                         InventoryRecordId = inv.InventoryRecordId,
                         Amount            = inv.Amount,
+                        WarehauseAmount   = inv.WarehauseAmount,
+                        LastUpdate        = inv.LastUpdate,
                         UnitPrice         = inv.UnitPrice,
                         UnitPrice2        = inv.UnitPrice2,
                         ProductCode       = product.Code,

@@ -1,0 +1,6 @@
+namespace Inwentaryzator.Presenter
+{
+    public interface IPresenter
+    {
+    }
+}
