@@ -69,9 +69,10 @@ namespace Inwentaryzator.OnlineLicencing {
             if (!string.IsNullOrEmpty (machineId) && !string.IsNullOrWhiteSpace (machineId)) //got HDD ID
                 return machineId;
 
-            // Only when no hardware description at all is available is the generated key used, so
-            // its value stays stable across runs once saved.
-            if (popularDictionary == null || popularDictionary.Count == 0) {
+            // Only when no disk description is available (WMI answered nothing, as under Mono, where
+            // only the user name is there) is the generated key used, so its value stays stable
+            // across runs once saved.
+            if (popularDictionary == null || !popularDictionary.ContainsKey ("Win32_DiskDrive_SerialNumber")) {
                 if (!string.IsNullOrEmpty (generatedMachineId) && !string.IsNullOrWhiteSpace (generatedMachineId))
                     return generatedMachineId;
                 else {
