@@ -156,7 +156,8 @@ namespace Inwentaryzator.OnlineLicencing
             if (LicenseData.IsOffline)
             {
                 LicenseData = _licenseKeyLocalStorage.getLicenseData();
-                if (LicenseData.Key == null)
+                // The local store gives an empty key when no licence is saved.
+                if (string.IsNullOrEmpty(LicenseData.Key))
                 {
                     LicenseStatusGetter = LicenseStatus.Offline;
                     return LicenseStatusGetter;
