@@ -41,7 +41,7 @@ namespace SolmeRix.CSVModule
 
                     if (importParams.IsQuotationMarks)
                     {
-                        parts = Regex.Split(reader.ReadLine(), ",(?=(?:[^\"]*\"[^\"]*\")*(?![^\"]*\"))");
+                        parts = Regex.Split(reader.ReadLine(), Regex.Escape(importParams.Delimiter.getChar().ToString()) + "(?=(?:[^\"]*\"[^\"]*\")*(?![^\"]*\"))");
                         foreach (var s in parts)
                         {
 
