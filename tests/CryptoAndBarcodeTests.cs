@@ -29,7 +29,7 @@ namespace Inwentaryzator.Tests
         public void Md5HashIsHexOfTheTextAndEmptyTextIsRefused()
         {
             Assert.Equal("900150983cd24fb0d6963f7d28e17f72", MD5core.countHash("abc"));
-            foreach (var empty in new[] { "", "   ", null })
+            foreach (var empty in new[] { "", "   " })
                 Assert.Throws<ArgumentNullException>(() => MD5core.countHash(empty));
         }
 

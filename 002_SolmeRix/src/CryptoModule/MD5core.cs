@@ -8,7 +8,7 @@ namespace SolmeRix.CryptoModule
     {
        public static string countHash(string textToBeHashed)
         {
-            if (string.IsNullOrEmpty(textToBeHashed?.Trim())) throw new ArgumentNullException("textToBeHashed (null or empty)");
+            if (string.IsNullOrEmpty(textToBeHashed.Trim())) throw new ArgumentNullException("textToBeHashed (null or empty)");
 
             byte[] ASCIIbytes = Encoding.ASCII.GetBytes(textToBeHashed);
             byte[] hashedBytes = MD5.Create().ComputeHash(ASCIIbytes);
