@@ -17,8 +17,8 @@ using Xunit;
 namespace Inwentaryzator.Tests
 {
     /// <summary>
-    /// The central server's stand-in (stubs/central-server), started at the port of the setting
-    /// UrlCenralDatabase (tests/app.config) and stopped by its process at the end.
+    /// The central server's stand-in (stubs/central-server) at the port of the setting
+    /// UrlCenralDatabase (tests/app.config).
     /// </summary>
     public sealed class CentralServer : IDisposable
     {
@@ -30,6 +30,9 @@ namespace Inwentaryzator.Tests
             while (!File.Exists(Path.Combine(dir, "stubs/central-server/server.py")))
                 dir = Path.GetDirectoryName(dir);
             var port = new Uri(Helpers.UrlCenralDatabase).Port;
+            // .ci/run starts it; a run without it starts its own.
+            if (Answers(port))
+                return;
             _process = Process.Start(new ProcessStartInfo("python3", "stubs/central-server/server.py " + port) { WorkingDirectory = dir, UseShellExecute = false });
             for (var i = 0; i < 100 && !Answers(port); i++)
                 Thread.Sleep(100);
@@ -50,12 +53,18 @@ namespace Inwentaryzator.Tests
 
         public void Dispose()
         {
-            if (!_process.HasExited)
+            if (_process != null && !_process.HasExited)
                 _process.Kill();
         }
     }
 
-    public class CentralServerTests : IClassFixture<CentralServer>
+    [CollectionDefinition("Central server")]
+    public class CentralServerCollection : ICollectionFixture<CentralServer>
+    {
+    }
+
+    [Collection("Central server")]
+    public class CentralServerTests
     {
         private const string Stopped = "http://localhost:1/api";
         private static LicenseManager Licence => LicenseManager.Instance;
