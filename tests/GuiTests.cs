@@ -144,6 +144,14 @@ namespace Inwentaryzator.Tests
                 Clear(form);
                 Database.Product("77", "Ryż");
                 Count(form, "77", "1", "2");
+
+                // A typed name that disagrees with the product's is reported, and the product's name stays.
+                Input(form).Presenter.ResetView();
+                Type(form, "txtBoxProductCode", "77");
+                Type(form, "txtBoxProductName", "Kasza");
+                Assert.Single(Ui.Answering(() => Click(Input(form), "btnProductAction"), f => DialogResult.OK));
+                Assert.Equal("Ryż", Text(form, "txtBoxProductName"));
+
                 Find(form, "77");
                 Click(Input(form), "btnProductAction");
                 Type(form, "txtBoxProductName", "Ryż biały");
