@@ -5,9 +5,11 @@ using System.Linq;
 using System.Text;
 using Alnefen.ImportModule.ImportService;
 using Alnefen.ImportModule.ImportService.Events;
+using Alnefen.ImportModule.ImportService.Interfaces;
 using Inventories.Domain.Import.Models;
 using OfficeOpenXml;
 using SolmeRix.CSVModule;
+using Inwentaryzator.WinFormsGUI.ImportFiles.Common;
 using SolmeRix.ExcelModule;
 using Xunit;
 
@@ -116,6 +118,29 @@ namespace Inwentaryzator.Tests
             service.PrepareImportData();
             Assert.Equal(new[] { "Arkusz nie zawiera żadnych danych", "Plik \"" + file + ".brak\" nie istnieje" }, errors);
             File.Delete(file);
+        }
+
+        private class Page : IWizardPageControl
+        {
+            public ImportModel ImportParamsModel { get; set; }
+            public event EventHandler<PageCompletedEventArgs> OnPageCompleted;
+            public bool PageCompleted { get; set; }
+            public bool IsEnabled { get; set; } = true;
+            public void Initialize() { }
+            public void UnInitialize() { }
+        }
+
+        [Fact]
+        public void WizardStepsOverADisabledPage()
+        {
+            var pages = new WizardPagesListExt { new Page(), new Page(), new Page() };
+            Assert.Same(pages[0], pages.InitialPage());
+            Assert.True(pages.DisablePage(pages[1]));
+            Assert.Same(pages[2], pages.Next());
+            Assert.True(pages.IsLastPage);
+            Assert.Same(pages[0], pages.Previous());
+            Assert.True(pages.EnablePage(pages[1]));
+            Assert.Same(pages[1], pages.Next());
         }
     }
 }
