@@ -35,7 +35,9 @@ namespace Inwentaryzator.Logic.PdfService
             columnSettings = _dbManager.GetCustomColumnSettings();
             var doc = new Document(PageSize.A4, 30f, 30f, 30f, 40f);
             // FileMode.Create overwrites any existing file with the same name.
-            var writer = PdfWriter.GetInstance(doc, new FileStream(_pdfFilename, FileMode.Create));
+            // Closed after the document: closing the document leaves the stream open.
+            var stream = new FileStream(_pdfFilename, FileMode.Create);
+            var writer = PdfWriter.GetInstance(doc, stream);
 
             var pageEvent = new PdfGeneratorPageEventHelper();
 
@@ -82,6 +84,7 @@ namespace Inwentaryzator.Logic.PdfService
             {
                 //Zamknij dokument
                 doc.Close();
+                stream.Close();
             }
         }
 
