@@ -65,9 +65,9 @@ namespace Inwentaryzator.Logic.PdfService
                 t.BeginText();
                 t.SetFontAndSize(bf, 8);
                 t.SetTextMatrix(0, 0);
-                // By close time PageNumber has moved past the last page, so every template
-                // receives the same final value.
-                int pageN = writer.PageNumber;
+                // By close time PageNumber has moved past the last page: one less is the total,
+                // the same for every template.
+                int pageN = writer.PageNumber - 1;
                 t.ShowText("" + pageN);
                 t.EndText();
             }
