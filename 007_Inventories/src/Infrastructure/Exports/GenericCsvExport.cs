@@ -42,9 +42,8 @@ namespace Inventories.Infrastructure.Exports
             var i = 1;
             using (var memoryStream = new MemoryStream())
             {
-                // The writer always emits UTF-8 with a byte order mark, whatever encoding the
-                // configuration carries.
-                using (var streamWriter = new StreamWriter(memoryStream, new UTF8Encoding(encoderShouldEmitUTF8Identifier: true)))
+                // The writer emits the chosen encoding (UTF-8 with a byte order mark).
+                using (var streamWriter = new StreamWriter(memoryStream, csvFileConfiguration.Encoding))
                 {
                     using (var csvWriter = new CsvWriter(streamWriter, csvConfiguration))
                     {
