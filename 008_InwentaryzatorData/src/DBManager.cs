@@ -874,6 +874,7 @@ namespace Inwentaryzator.Data
                 exists =
                     session.Query<AppData>()
                         .Where(x => x.KeyName == appData_ImportedInventoryId && x.Value2 == importId)
+                        .AsEnumerable()
                         .Where(x => DateTime.Parse(x.Value1).Equals(importInventoryOpenDate))
                         ?.Any() ?? false;
             }
