@@ -14,13 +14,14 @@ namespace Inwentaryzator.WinFormsGUI
     /// <summary>
     /// The main window: the count input above the count list.
     /// </summary>
-    public class MainForm : Form
+    public partial class MainForm : Form
     {
         private readonly DBManager _dbManager = DBManager.Instance;
 
         public MainForm()
         {
             InitializeComponent();
+            InitializeMenu();
 
             // Only the trial's verdict opens or closes writing to the count.
             DemoLimitManager.Instance.onAllowAction += () => _dbManager.setAllowActions(new CryptoRijndael().Encrypt("ValidLicenseIsOK"));
