@@ -33,6 +33,10 @@ namespace Inwentaryzator.Tests
             Assert.Equal(new[] { "Kod towaru", null }, columns.Select(x => x.MappedToPropertyName));
             Assert.Equal(new[] { "Kod", "Ilość" }, columns.Select(x => x.DisplayName));
             Assert.True(columns[1].IsGenerated);
+
+            // The other tests count on the defaults.
+            db.SaveCustomColumnSettings(new CustomColumnSettings());
+            db.SaveExportColumnSettings(new List<ExportColumnsMap>());
         }
 
         [Fact]
