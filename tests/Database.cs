@@ -1,15 +1,15 @@
 using System;
 using System.IO;
 using System.Linq;
-using Alnefen.Networking.Crypt;
 using Inventories.DataAccess.Entities;
 using Inwentaryzator.Data;
 using Inwentaryzator.OnlineLicencing;
+using Inwentaryzator.WinFormsGUI;
 
 namespace Inwentaryzator.Tests
 {
     /// <summary>
-    /// The program's database, new for this run, with writing opened the way the program opens it:
+    /// The program's database, new for this run, with writing opened by the program's own join:
     /// through the trial's verdict.
     /// </summary>
     public static class Database
@@ -20,8 +20,7 @@ namespace Inwentaryzator.Tests
             if (Directory.Exists(folder))
                 Directory.Delete(folder, true);
             var db = DBManager.Instance;
-            DemoLimitManager.Instance.onAllowAction += () => db.setAllowActions(new CryptoRijndael().Encrypt("ValidLicenseIsOK"));
-            DemoLimitManager.Instance.onDisableAction += () => db.setAllowActions(null);
+            MainForm.JoinTrialToDatabase(db);
             DemoLimitManager.Instance.checkFreeEnableAndUpdate();
             return db;
         });

@@ -23,9 +23,7 @@ namespace Inwentaryzator.WinFormsGUI
             InitializeComponent();
             InitializeMenu();
 
-            // Only the trial's verdict opens or closes writing to the count.
-            DemoLimitManager.Instance.onAllowAction += () => _dbManager.setAllowActions(new CryptoRijndael().Encrypt("ValidLicenseIsOK"));
-            DemoLimitManager.Instance.onDisableAction += () => _dbManager.setAllowActions(null);
+            JoinTrialToDatabase(_dbManager);
 
             LicenseManager.Instance.Init(Helpers.UrlCenralDatabase, "Inwentaryzator", Helpers.AppVersion, new LicenseKeyDbStorage());
             try
@@ -48,6 +46,15 @@ namespace Inwentaryzator.WinFormsGUI
 
             Text = "Inwentaryzator v. " + Helpers.AppVersion +
                    (LicenseManager.Instance.LicenseStatusGetter == LicenseStatus.Valid ? "" : " - wersja DEMO");
+        }
+
+        /// <summary>
+        /// Only the trial's verdict opens or closes writing to the count.
+        /// </summary>
+        public static void JoinTrialToDatabase(DBManager dbManager)
+        {
+            DemoLimitManager.Instance.onAllowAction += () => dbManager.setAllowActions(new CryptoRijndael().Encrypt("ValidLicenseIsOK"));
+            DemoLimitManager.Instance.onDisableAction += () => dbManager.setAllowActions(null);
         }
 
         public InventoryInputPresenter InputPresenter { get; }
