@@ -155,9 +155,11 @@ namespace Inwentaryzator.Tests
                 Find(form, "77");
                 Click(Input(form), "btnProductAction");
                 Type(form, "txtBoxProductName", "Ryż biały");
+                Ui.Get<ComboBox>(Input(form), "comboBoxProductUnit").SelectedValue = "kg";
                 Click(Input(form), "btnProductAction");
                 Assert.Equal("Ryż biały", DBManager.Instance.ProductDb.GetProductByCode("77").Name);
                 Assert.Equal("Ryż biały", Rows(form).Single()["ProductName"]);
+                Assert.Equal("kg", Rows(form).Single()["UnitShortName"]);
             });
         }
 

@@ -255,6 +255,8 @@ namespace Inwentaryzator.Data.DBManagerModules
                     }
                     session.SaveOrUpdate(product);
                     transaction.Commit();
+                    // UnitId is read-only in the mapping: it follows the unit just saved, which listeners read by id.
+                    if (product.Unit != null) product.UnitId = product.Unit.Id;
 
                     // Events fire only after the commit, so listeners never see rolled-back
                     // changes.
