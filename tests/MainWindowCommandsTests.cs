@@ -166,6 +166,7 @@ namespace Inwentaryzator.Tests
                     Window.SaveColumnSettings(new CustomColumnSettings { ShowWhAmount = true, ShowUnitPrice2 = true, CustomNameUnitPrice2 = "hurt", ExportWhAmount = true });
                     Assert.True(grid.Columns["colWhAmount"].Visible);
                     Assert.Equal("Cena hurt", grid.Columns["colUnitPrice2"].HeaderText);
+                    Assert.True(new[] { "txtBoxUnitPrice2", "txtBoxWhAmount" }.All(x => Window.Controls.Find(x, true).Single().Visible));
                     Window.SavePdf(file, false);
                     Assert.Contains("Stan", Pdf(file)[1]);
                 }

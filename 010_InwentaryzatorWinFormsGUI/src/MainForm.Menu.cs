@@ -132,6 +132,8 @@ namespace Inwentaryzator.WinFormsGUI
         {
             _dbManager.SaveCustomColumnSettings(settings);
             ReloadList();
+            inventoryInputUserControl.SetShowValue2(settings.ShowUnitPrice2);
+            inventoryInputUserControl.SetShowWarehouseAmount(settings.ShowWhAmount);
             return "Zapisano ustawienia kolumn.";
         }
 
