@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Inventories.DataAccess.Entities;
+using Inwentaryzator.Common.Extensions;
 using Inwentaryzator.Data.Models;
 using Xunit;
 
@@ -24,6 +25,10 @@ namespace Inwentaryzator.Tests
             var record = db.ArchiveInventory.GetDecompresedInventoryBackup(archive.Id).InventoryRecords.Single();
             Assert.Equal(3, record.Amount);
             Assert.Equal("Cukier", record.Product.Name);
+            var compressed = db.ArchiveInventory.GetInventoryBackupCompresedString(archive.Id);
+            Assert.NotEmpty(compressed);
+            Assert.Equal(3, compressed.DecompresZipAndDeserialize<BackupInventoryRecord>().InventoryRecords.Single().Amount);
+            Assert.True(string.IsNullOrEmpty(db.ArchiveInventory.GetInventoryBackupCompresedString(-1)));
 
             db.ArchiveInventory.DeleteArchive(archive.Id);
             Assert.Null(db.ArchiveInventory.GetArchiveInventoryById(archive.Id));

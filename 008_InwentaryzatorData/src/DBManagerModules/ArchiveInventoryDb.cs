@@ -32,9 +32,7 @@ namespace Inwentaryzator.Data.DBManagerModules
             {
                 xmlString = session.Query<ArchiveInventory>()
                                    .Where(x => x.Id == recordId)
-                                   .DefaultIfEmpty(new ArchiveInventory())
                                    .Select(x => x.XmlInventory)
-                                   .DefaultIfEmpty(string.Empty)
                                    .SingleOrDefault();
             }
 
