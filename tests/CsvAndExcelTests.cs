@@ -85,10 +85,14 @@ namespace Inwentaryzator.Tests
                 var sheet = package.Workbook.Worksheets.Add("Towary");
                 sheet.Cells["A1"].Value = "Kod";
                 sheet.Cells["B1"].Value = "Nazwa";
+                sheet.Cells["C1"].Value = "Ilość";
                 for (var i = 1; i <= 40; i++)
                 {
                     sheet.Cells[i + 1, 1].Value = i;
-                    sheet.Cells[i + 1, 2].Value = "Towar " + i;
+                    // Row 17 has a blank name.
+                    if (i != 16)
+                        sheet.Cells[i + 1, 2].Value = "Towar " + i;
+                    sheet.Cells[i + 1, 3].Value = i * 2;
                 }
                 package.Workbook.Worksheets.Add("Pusty");
                 package.SaveAs(new FileInfo(file));
@@ -101,7 +105,7 @@ namespace Inwentaryzator.Tests
 
             service.PrepareImportData();
             Assert.Equal("Towary", model.ExcelModel.WorksheetName);
-            Assert.Equal(new[] { "", "Kod", "Nazwa" }, model.ColumnsMap.Columns.Select(x => x.Name));
+            Assert.Equal(new[] { "", "Kod", "Nazwa", "Ilość" }, model.ColumnsMap.Columns.Select(x => x.Name));
             Assert.Equal(30, service.DataToImport.Rows.Count);
             Assert.Equal("Towar 1", service.DataToImport.Rows[0]["Nazwa"]);
 
@@ -109,6 +113,7 @@ namespace Inwentaryzator.Tests
             service.PrepareImportData();
             Assert.Equal(40, model.ImportedRowsCount);
             Assert.Equal("40", service.DataToImport.Rows[39]["Kod"]);
+            Assert.Equal(new object[] { "16", "", "32" }, service.DataToImport.Rows[15].ItemArray);
             Assert.Empty(errors);
 
             model.ExcelModel.WorksheetName = "Pusty";

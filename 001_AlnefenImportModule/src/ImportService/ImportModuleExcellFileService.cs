@@ -149,7 +149,7 @@ namespace Alnefen.ImportModule.ImportService
                     // A1:D100, Rows is 100, so reading stops at row 31. With a header that gives
                     // data rows 2 to 31 (30 rows); without one, rows 1 to 31 (31 rows).
                     var previewData = excelTab.Rows > 30 ? excelTab.Start.Row + 30 : excelTab.End.Row;
-                    foreach (var cell in worksheet.Cells[excelTab.Start.Row, excelTab.Start.Column, excelTab.Start.Row, excelTab.End.Column])
+                    foreach (var cell in Enumerable.Range(excelTab.Start.Column, excelTab.Columns).Select(c => worksheet.Cells[excelTab.Start.Row, c]))
                     {
                         // Uses the header text, or the cell address such as "A1" when there is no
                         // header or the header cell is blank. Duplicate header texts make
@@ -170,7 +170,7 @@ namespace Alnefen.ImportModule.ImportService
                         // Each row has one string per column in the range, with null cells read as
                         // empty strings. A row that Rows.Add rejects is logged and skipped, and
                         // the remaining rows are still read.
-                        var row = worksheet.Cells[i, excelTab.Start.Column, i, excelTab.End.Column].Select(x => x.Value?.ToString() ?? string.Empty).ToArray();
+                        var row = Enumerable.Range(excelTab.Start.Column, excelTab.Columns).Select(c => worksheet.Cells[i, c].Value?.ToString() ?? string.Empty).ToArray();
                         try
                         {
                             DataToImport.Rows.Add(row);
@@ -255,7 +255,7 @@ namespace Alnefen.ImportModule.ImportService
 
                     for (var i = starIndex; i <= numRows; i++)
                     {
-                        var row = worksheet.Cells[i, excelTab.Start.Column, i, excelTab.End.Column].Select(x => x.Value?.ToString() ?? string.Empty).ToArray();
+                        var row = Enumerable.Range(excelTab.Start.Column, excelTab.Columns).Select(c => worksheet.Cells[i, c].Value?.ToString() ?? string.Empty).ToArray();
                         try
                         {
                             DataToImport.Rows.Add(row);
