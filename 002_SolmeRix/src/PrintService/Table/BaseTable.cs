@@ -238,8 +238,9 @@ namespace SolmeRix.PrintService.Table
         }
 
         /// <summary>
-        /// Returns the y below the row, which is the tallest Text cell's height plus the offset.
-        /// Image-only cells draw nothing, and image cells add no height.
+        /// Returns the y below the row, which is the tallest cell's height plus the offset.
+        /// Image-only cells draw nothing and add no height; image-text cells are at least their
+        /// 16-pixel icon high.
         /// </summary>
         private int printRow(int currentTableRowOnPage, int currYPrintPos, Row currentRow, Graphics gr)
         {
@@ -273,26 +274,28 @@ namespace SolmeRix.PrintService.Table
 
                         break;
                     case CellType.ImageText:
-                        // Image cells multiply the x offset by the font size, unlike Text cells.
+                        // Image cells start at the column's x offset, like Text cells.
                         // The icon is drawn 16 by 16 and the text starts three font sizes further
                         // on.
-                        PointF[] lp = { new PointF(pagePrintStartPoint.X + (tableRowFontSize * (int)currHeaderCellXPosition), currYPrintPos),
-                                  new PointF(pagePrintStartPoint.X + (tableRowFontSize * (int)currHeaderCellXPosition) + 16, currYPrintPos),
-                                  new PointF(pagePrintStartPoint.X + (tableRowFontSize * (int)currHeaderCellXPosition), currYPrintPos + 16)
+                        PointF[] lp = { new PointF(pagePrintStartPoint.X + currHeaderCellXPosition, currYPrintPos),
+                                  new PointF(pagePrintStartPoint.X + currHeaderCellXPosition + 16, currYPrintPos),
+                                  new PointF(pagePrintStartPoint.X + currHeaderCellXPosition, currYPrintPos + 16)
                                 };
                         if (c.Image != null)
                             gr.DrawImage(c.Image, lp, new Rectangle(0, 0, c.Image.Width, c.Image.Height), GraphicsUnit.Pixel);
-                        gr.DrawString(c.Text, tableRowFont, tableRowBrush, new PointF(pagePrintStartPoint.X + (tableRowFontSize * ((int)currHeaderCellXPosition + 3)), currYPrintPos));
+                        gr.DrawString(c.Text, tableRowFont, tableRowBrush, new PointF(pagePrintStartPoint.X + currHeaderCellXPosition + (tableRowFontSize * 3), currYPrintPos));
+                        maxHeight = Math.Max(Math.Max(gr.MeasureString(c.Text, tableRowFont).Height, 16), maxHeight);
                         break;
                     case CellType.TextImage:
                         SizeF size = gr.MeasureString(c.Text, tableRowFont);
-                        PointF[] lp_ = { new PointF(pagePrintStartPoint.X + (tableRowFontSize * (int)currHeaderCellXPosition) + size.Width, currYPrintPos),
-                                  new PointF(pagePrintStartPoint.X + (tableRowFontSize * (int)currHeaderCellXPosition) + 16 + size.Width, currYPrintPos),
-                                  new PointF(pagePrintStartPoint.X  + (tableRowFontSize * (int)currHeaderCellXPosition) + size.Width, currYPrintPos + 16)
+                        PointF[] lp_ = { new PointF(pagePrintStartPoint.X + currHeaderCellXPosition + size.Width, currYPrintPos),
+                                  new PointF(pagePrintStartPoint.X + currHeaderCellXPosition + 16 + size.Width, currYPrintPos),
+                                  new PointF(pagePrintStartPoint.X  + currHeaderCellXPosition + size.Width, currYPrintPos + 16)
                                 };
                         if (c.Image != null)
                             gr.DrawImage(c.Image, lp_, new Rectangle(0, 0, c.Image.Width, c.Image.Height), GraphicsUnit.Pixel);
-                        gr.DrawString(c.Text, tableRowFont, tableRowBrush, new PointF(pagePrintStartPoint.X + (tableRowFontSize * ((int)currHeaderCellXPosition)), currYPrintPos));
+                        gr.DrawString(c.Text, tableRowFont, tableRowBrush, new PointF(pagePrintStartPoint.X + currHeaderCellXPosition, currYPrintPos));
+                        maxHeight = Math.Max(Math.Max(size.Height, 16), maxHeight);
                         break;
                 }
                 // Extra cells beyond the header count were skipped above, so this index stays in
@@ -301,6 +304,7 @@ namespace SolmeRix.PrintService.Table
                 currentCellIndex++;
             }
 
+            whiteBrush.Dispose();
             currYPrintPos += (int)maxHeight;
             return currYPrintPos;
         }
