@@ -54,6 +54,8 @@ namespace Inwentaryzator.Tests
                 using (var context = new SessionContext(config))
                 {
                     config.GetCurrentSession().Save(row);
+                    // A nested context leaves this one's session open.
+                    using (new SessionContext(config)) { }
                     row.Value1 = "zapisane";
                     context.Flush();
                 }

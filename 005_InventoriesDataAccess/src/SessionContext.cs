@@ -1,4 +1,5 @@
 using System;
+using NHibernate;
 using NHibernate.Context;
 
 namespace Inventories.DataAccess
@@ -6,6 +7,13 @@ namespace Inventories.DataAccess
     public class SessionContext : IDisposable
     {
         private readonly DatabaseConfig config;
+
+        /// <summary>
+        /// The session the outermost context on this thread owns; nested contexts share it.
+        /// </summary>
+        [ThreadStatic]
+        private static ISession ownedSession;
+        private readonly bool ownsSession;
 
         /// <summary>
         /// Reuses a session already bound to this thread instead of opening a second one.
@@ -19,7 +27,9 @@ namespace Inventories.DataAccess
             {
                 CurrentSessionContext.Bind(config.OpenSession());
             }
-            
+            ownsSession = ownedSession != config.GetCurrentSession();
+            if (ownsSession) ownedSession = config.GetCurrentSession();
+
         }
 
         public void Flush()
@@ -28,11 +38,13 @@ namespace Inventories.DataAccess
         }
 
         /// <summary>
-        /// Unbinds whatever session is bound on this thread, even one bound elsewhere, so nesting
-        /// two contexts closes the shared session at the first Dispose.
+        /// Unbinds and closes the session only in the outermost context, so a nested context
+        /// leaves the shared session open.
         /// </summary>
         public void Dispose()
         {
+            if (!ownsSession) return;
+            ownedSession = null;
             var session = CurrentSessionContext.Unbind(this.config.SessionFactory);
             session.Close();
             session.Dispose();
