@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
@@ -6,6 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Inventories.Domain.CommonParams;
+using Inventories.Domain.Export;
 using Inwentaryzator.Logic.PrintService;
 using Inwentaryzator.Models.CustomSettings;
 using Inwentaryzator.WinFormsGUI;
@@ -112,6 +114,12 @@ namespace Inwentaryzator.Tests
                 Assert.StartsWith("2;123;Chleb;5;7;", lines[2]);
                 Assert.StartsWith("3;5901234123457;Mleko;2;2;", lines[3]);
                 Assert.Equal(10, lines[3].Split(';').Length);
+
+                // A saved column map: the numbering column's name heads the numbers.
+                Database.Manager.SaveExportColumnSettings(new List<ExportColumnsMap> { new ExportColumnsMap { PropertyName = "ProductName", DisplayName = "Nazwa" }, new ExportColumnsMap { PropertyName = "InventoryAmount", DisplayName = "Ilość" } });
+                Window.ExportCsv(file, settings);
+                Database.Manager.SaveExportColumnSettings(new List<ExportColumnsMap>());
+                Assert.Equal(new[] { "Lp.;Nazwa;Ilość", "1;Masło;1" }, Encoding.GetEncoding(1250).GetString(File.ReadAllBytes(file)).Split('\n').Take(2));
                 File.Delete(file);
             });
         }

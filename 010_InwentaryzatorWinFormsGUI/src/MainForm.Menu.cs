@@ -27,11 +27,11 @@ namespace Inwentaryzator.WinFormsGUI
         private const string TransferFilter = "Plik przeniesienia inwentaryzacji (*.inw)|*.inw|Wszystkie pliki (*.*)|*.*";
 
         /// <summary>
-        /// The CSV columns when no export column map is saved: a generated row number, then every column the export knows.
+        /// The CSV columns when no export column map is saved: every column the export knows (the export numbers the rows itself).
         /// </summary>
         private static readonly string[,] DefaultExportColumns =
         {
-            { "Lp", "Lp." }, { "ProductCode", "Kod produktu" }, { "ProductName", "Nazwa" }, { "InventoryAmount", "Ilość" },
+            { "ProductCode", "Kod produktu" }, { "ProductName", "Nazwa" }, { "InventoryAmount", "Ilość" },
             { "WarehauseAmount", "Stan magazynu" }, { "UnitShortName", "JM" }, { "InventoryUnitPrice", "Cena" },
             { "InventoryValue", "Wartość" }, { "InventoryUnitPrice2", "Cena 2" }, { "InventoryValue2", "Wartość 2" }
         };
@@ -157,8 +157,7 @@ namespace Inwentaryzator.WinFormsGUI
             {
                 Id = i,
                 PropertyName = DefaultExportColumns[i, 0],
-                DisplayName = DefaultExportColumns[i, 1],
-                IsGenerated = i == 0
+                DisplayName = DefaultExportColumns[i, 1]
             }).ToList();
         }
 

@@ -47,8 +47,9 @@ namespace Inventories.Infrastructure.Exports
                 {
                     using (var csvWriter = new CsvWriter(streamWriter, csvConfiguration))
                     {
-                        // The header is written field by field, so it needs its own numbering
-                        // column name if rows are to line up.
+                        // The header is written field by field, after the numbering column's
+                        // name, so it lines up with the rows.
+                        csvWriter.WriteField("Lp.");
                         foreach (var headerField in _headerRow)
                         {
                             csvWriter.WriteField(headerField);
