@@ -74,6 +74,8 @@ namespace Inwentaryzator.Tests
             Assert.Equal("File must be of XLS or XLSX extension!",
                 Assert.Throws<Exception>(() => new ImportFromExcel(new ImportFromExcelParams { Pathname = "spis.csv" })).Message);
             Assert.Throws<ArgumentException>(() => new ImportFromExcel(new ImportFromExcelParams { Pathname = "spis.xlsx", IsHeader = true }));
+            // A file that can't be read is an error for the caller, not an empty import.
+            Assert.ThrowsAny<Exception>(() => new ImportFromExcel(new ImportFromExcelParams { Pathname = TempFile(".xlsx") }).importData("Arkusz1$"));
         }
 
         [Fact]

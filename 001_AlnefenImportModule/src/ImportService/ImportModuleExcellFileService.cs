@@ -80,7 +80,8 @@ namespace Alnefen.ImportModule.ImportService
 
             try
             {
-                using (var package = new ExcelPackage(fileInfo.OpenRead()))
+                using (var stream = fileInfo.OpenRead())
+                using (var package = new ExcelPackage(stream))
                 {
                     var worksheets = package.Workbook.Worksheets;
                     ImportModel.ExcelModel.Worksheets.Clear();
@@ -209,7 +210,8 @@ namespace Alnefen.ImportModule.ImportService
 
             try
             {
-                using (var package = new ExcelPackage(fileInfo.OpenRead()))
+                using (var stream = fileInfo.OpenRead())
+                using (var package = new ExcelPackage(stream))
                 {
                     var worksheets = package.Workbook.Worksheets;
 

@@ -21,8 +21,8 @@ namespace SolmeRix.ExcelModule
             if (string.IsNullOrEmpty(importParams.Pathname)) throw new ArgumentNullException("importParams.Pathname");
             if (importParams.IsHeader && importParams.NumberHeaderRows <= 0) throw new ArgumentException("importParams.NumberHeaderRows <= 0");
 
-            if(importParams.Pathname.Trim().EndsWith(".xlsx")) strConnectionString = string.Format("Provider=Microsoft.ACE.OLEDB.12.0;Data Source={0};Extended Properties=\"Excel 12.0 Xml;HDR=NO;IMEX=1\";", importParams.Pathname);
-            else if (importParams.Pathname.Trim().EndsWith(".xls")) strConnectionString = string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Extended Properties=\"Excel 8.0;HDR=NO;IMEX=1\";", importParams.Pathname);
+            if(importParams.Pathname.Trim().EndsWith(".xlsx", StringComparison.OrdinalIgnoreCase)) strConnectionString = string.Format("Provider=Microsoft.ACE.OLEDB.12.0;Data Source={0};Extended Properties=\"Excel 12.0 Xml;HDR=NO;IMEX=1\";", importParams.Pathname);
+            else if (importParams.Pathname.Trim().EndsWith(".xls", StringComparison.OrdinalIgnoreCase)) strConnectionString = string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Extended Properties=\"Excel 8.0;HDR=NO;IMEX=1\";", importParams.Pathname);
             else throw new Exception("File must be of XLS or XLSX extension!");
 
 
@@ -76,6 +76,7 @@ namespace SolmeRix.ExcelModule
             {
                 try { LoggerManager.Instance.logAppMainException(ex); }
                 catch { }
+                throw;
             }
             finally
             {
@@ -160,6 +161,7 @@ namespace SolmeRix.ExcelModule
             {
                 try { LoggerManager.Instance.logAppMainException(ex); }
                 catch { }
+                throw;
             }
             finally
             {
