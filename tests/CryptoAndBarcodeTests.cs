@@ -29,6 +29,7 @@ namespace Inwentaryzator.Tests
         public void Md5HashIsHexOfTheTextAndEmptyTextIsRefused()
         {
             Assert.Equal("900150983cd24fb0d6963f7d28e17f72", MD5core.countHash("abc"));
+            Assert.NotEqual(MD5core.countHash("PC\\Żaneta"), MD5core.countHash("PC\\Źaneta"));
             foreach (var empty in new[] { "", "   " })
                 Assert.Throws<ArgumentNullException>(() => MD5core.countHash(empty));
         }

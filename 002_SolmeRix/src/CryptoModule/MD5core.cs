@@ -8,10 +8,10 @@ namespace SolmeRix.CryptoModule
     {
        public static string countHash(string textToBeHashed)
         {
-            if (string.IsNullOrEmpty(textToBeHashed.Trim())) throw new ArgumentNullException("textToBeHashed (null or empty)");
+            if (string.IsNullOrEmpty(textToBeHashed?.Trim())) throw new ArgumentNullException("textToBeHashed (null or empty)");
 
-            byte[] ASCIIbytes = Encoding.ASCII.GetBytes(textToBeHashed);
-            byte[] hashedBytes = MD5.Create().ComputeHash(ASCIIbytes);
+            byte[] UTF8bytes = Encoding.UTF8.GetBytes(textToBeHashed);
+            byte[] hashedBytes = MD5.Create().ComputeHash(UTF8bytes);
             string hashed = BitConverter.ToString(hashedBytes).Replace("-", "").ToLower();
             return hashed;
         }
