@@ -33,7 +33,7 @@ namespace SolmeRix.AbstractService
         {
             try
             {
-                if (uow != null) uow = new T();
+                if (uow == null) uow = new T();
                 this.execute();
             }
             catch (Exception ex)
