@@ -142,16 +142,15 @@ namespace Inventories.DataAccess
 
                 if (isSchemaUpdated)
                 {
-                    // Update errors are swallowed, so a schema that still mismatches surfaces only
-                    // later at query time.
+                    // An update error is passed on, so the factory is not built on a
+                    // schema that still mismatches.
                     try
                     {
                         new SchemaUpdate(config).Execute(true, true);
                     }
                     catch (Exception)
                     {
-
-
+                        throw;
                     }
 
                 }

@@ -24,9 +24,15 @@ namespace SolmeRix.BarcodeModule
         public Image generateBarcodeImage_CODE128(string address, bool includeLabel = false)
         {
             Barcode barcode = new Barcode();
-            barcode.IncludeLabel = includeLabel;
-            barcodeImage = barcode.Encode(type, address.Trim(), Color.Black, Color.White, barcodeSize.X, barcodeSize.Y);
-            barcode.Dispose();
+            try
+            {
+                barcode.IncludeLabel = includeLabel;
+                barcodeImage = barcode.Encode(type, address.Trim(), Color.Black, Color.White, barcodeSize.X, barcodeSize.Y);
+            }
+            finally
+            {
+                barcode.Dispose();
+            }
             return barcodeImage;
         }
     }

@@ -25,6 +25,7 @@ namespace SolmeRix.ExcelModule
 
             package.Workbook.Properties.Title = "Eksport";
             package.SaveAs(outputStream);
+            package.Dispose();
         }
     }
 }

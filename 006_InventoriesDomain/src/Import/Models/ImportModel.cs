@@ -33,8 +33,7 @@ namespace Inventories.Domain.Import.Models
       _importExcelModel = new ExcelParamSettings();
       _importColumnsMap = new ImportColumnsMap();
 
-      // Handlers are attached only to the three instances created here. The CsvModel, ExcelModel
-      // and ColumnsMap setters swap the object without moving these handlers.
+      // The CsvModel, ExcelModel and ColumnsMap setters move these handlers to the new object.
       _importCsvModel.PropertyChanged += CsvModelPropertyChanged;
       _importExcelModel.PropertyChanged += ExcelModelPropertyChanged;
       _importColumnsMap.PropertyChanged += ColumnsMap_PropertyChanged;
@@ -74,7 +73,9 @@ namespace Inventories.Domain.Import.Models
       }
       set
       {
+        _importCsvModel.PropertyChanged -= CsvModelPropertyChanged;
         _importCsvModel = value;
+        _importCsvModel.PropertyChanged += CsvModelPropertyChanged;
         OnPropertyChanged("CsvModel");
       }
     }
@@ -87,7 +88,9 @@ namespace Inventories.Domain.Import.Models
       }
       set
       {
+        _importExcelModel.PropertyChanged -= ExcelModelPropertyChanged;
         _importExcelModel = value;
+        _importExcelModel.PropertyChanged += ExcelModelPropertyChanged;
         OnPropertyChanged("ExcelModel");
       }
     }
@@ -100,7 +103,9 @@ namespace Inventories.Domain.Import.Models
       }
       set
       {
+        _importColumnsMap.PropertyChanged -= ColumnsMap_PropertyChanged;
         _importColumnsMap = value;
+        _importColumnsMap.PropertyChanged += ColumnsMap_PropertyChanged;
         OnPropertyChanged("ColumnsMap");
       }
     }
