@@ -6,6 +6,7 @@ using Inventories.DataAccess.Entities;
 using Inwentaryzator.Data;
 using Inwentaryzator.OnlineLicencing;
 using Inwentaryzator.WinFormsGUI;
+using Inwentaryzator.WinFormsGUI.CustomControls;
 using Inwentaryzator.WinFormsGUI.Dialogs;
 using Microsoft.Win32;
 using Xunit;
@@ -125,6 +126,18 @@ namespace Inwentaryzator.Tests
                 Database.Product("801", "Sól kamienna");
                 Assert.Contains(Input(form).Presenter.GetProductsListByPartialName("Sól"), x => x.Code == "801");
 
+                // A suggestion picked with Enter fills the code, and its key coming up opens no new list.
+                Input(form).Presenter.ResetView();
+                var box = Ui.Get<AutoCompleteProductNamesTextBox>(Input(form), "txtBoxProductName");
+                var suggestions = Ui.Get<DataGridView>(box, "_gridView");
+                box.Text = "Sól";
+                Ui.Call(box, "this_KeyUp", null, new KeyEventArgs(Keys.L));
+                Assert.True(suggestions.Visible);
+                Ui.Call(box, "this_KeyDown", null, new KeyEventArgs(Keys.Return));
+                Ui.Call(box, "this_KeyUp", null, new KeyEventArgs(Keys.Return));
+                Assert.False(suggestions.Visible);
+                Assert.Equal("801", Text(form, "txtBoxProductCode"));
+
                 Input(form).Presenter.ResetView();
                 Type(form, "txtBoxProductName", "Pieprz");
                 // Enter in the name box searches; the search button stays off without a code.
@@ -181,6 +194,13 @@ namespace Inwentaryzator.Tests
                 Ui.Get<TextBox>(List(form), "autosuggestSearcher").Text = "Towar 10";
                 Assert.Equal(new[] { "10", "100" }, Rows(form).Select(x => x["ProductCode"]));
                 Ui.Get<TextBox>(List(form), "autosuggestSearcher").Text = "";
+                // Sorting turned off from the header menu gives the rows back in the list's own order;
+                // the same header then sorts the other way, and back.
+                Ui.Call(List(form), "dataGridHeaderContextMenu_ItemClicked", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem { Name = "ClearSort" }));
+                Assert.Equal(new[] { "10", "100", "9" }, Rows(form).Select(x => x["ProductCode"]));
+                Assert.Equal(SortOrder.None, Ui.Get<DataGridViewColumn>(List(form), "colProductCode").HeaderCell.SortGlyphDirection);
+                Ui.Call(List(form), "ChangeSortOrder", Ui.Get<DataGridViewColumn>(List(form), "colProductCode").Index);
+                Ui.Call(List(form), "ChangeSortOrder", Ui.Get<DataGridViewColumn>(List(form), "colProductCode").Index);
 
                 // Edit the first row (code 9) through the dialog.
                 var grid = Ui.Get<DataGridView>(List(form), "dataGridViewInventoryRecords");

@@ -553,17 +553,19 @@ namespace Inwentaryzator.WinFormsGUI
         {
             var prodVdc = Presenter.GetProductVdc(inventoryRecordVdc.ProductCode);
 
-            var editForm = new EditInventoryRecordForm();
-            editForm.InitData(inventoryRecordVdc, prodVdc, Presenter.GetUnitShortNameList(), Presenter.GetCustomColumnSettings().ShowUnitPrice2);
-
-            var dialogResult = editForm.ShowDialog(this);
-            // Only Yes commits the edit. Any other dialog result discards the changes.
-            if (dialogResult == DialogResult.Yes)
+            using (var editForm = new EditInventoryRecordForm())
             {
-                // Forces an immediate repaint after the dialog closes and before the presenter
-                // call runs.
-                Refresh();
-                Presenter.UpdateInventoryRecord(editForm.GetData(), editForm.GetProductVdc());
+                editForm.InitData(inventoryRecordVdc, prodVdc, Presenter.GetUnitShortNameList(), Presenter.GetCustomColumnSettings().ShowUnitPrice2);
+
+                var dialogResult = editForm.ShowDialog(this);
+                // Only Yes commits the edit. Any other dialog result discards the changes.
+                if (dialogResult == DialogResult.Yes)
+                {
+                    // Forces an immediate repaint after the dialog closes and before the presenter
+                    // call runs.
+                    Refresh();
+                    Presenter.UpdateInventoryRecord(editForm.GetData(), editForm.GetProductVdc());
+                }
             }
         }
 
@@ -664,6 +666,7 @@ namespace Inwentaryzator.WinFormsGUI
 
             if (colLastUpdate != null)
             {
+                image = null;
                 if (dataGridViewInventoryRecords.SortedColumn == colLastUpdate &&
                     dataGridViewInventoryRecords.SortOrder != SortOrder.None)
                 {
@@ -688,14 +691,14 @@ namespace Inwentaryzator.WinFormsGUI
 
             if (itemName.Equals("ClearSort"))
             {
-                var sortCol = dataGridViewInventoryRecords.SortedColumn;
+                // The view's sort expression sorts the rows, so clearing it and the glyph that
+                // ChangeSortOrder set turns sorting off; the columns stay in programmatic mode.
+                _inventoryDataTable.DefaultView.Sort = string.Empty;
+                var sortCol = lastColumnIndex < 0 ? null : dataGridViewInventoryRecords.Columns[lastColumnIndex];
                 if (sortCol == null)
                     return;
 
-                // Switching the sort mode off and on again drops the grid's sort state for this
-                // column.
-                sortCol.SortMode = DataGridViewColumnSortMode.NotSortable;
-                sortCol.SortMode = DataGridViewColumnSortMode.Automatic;
+                sortCol.HeaderCell.SortGlyphDirection = SortOrder.None;
             }
             else
             {

@@ -201,6 +201,8 @@ namespace Inwentaryzator.WinFormsGUI.CustomControls
                         // every row.
                         SelectedItem = (Product)_gridView.SelectedRows[0].DataBoundItem;
                         Text = ((Product)_gridView.SelectedRows[0].DataBoundItem).Name;
+                        // The picked name is not searched again when the key comes up.
+                        _formerValue = Text;
                         ResetListBox();
                         e.Handled = true;
                         if (NameSelected != null)
