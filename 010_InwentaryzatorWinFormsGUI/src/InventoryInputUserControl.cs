@@ -221,20 +221,24 @@ namespace Inwentaryzator.WinFormsGUI
 
 		public InventoryVdc ShowChooseInventoryUnitPrice(ProductInventoryVDC productInventoryVdc)
 		{
-		    var popupSelectProductInventoryForm = new ChooseInventoryRecordForm();
-		    popupSelectProductInventoryForm.InitData(productInventoryVdc);
-		    popupSelectProductInventoryForm.ShowDialog(this);
+		    using (var popupSelectProductInventoryForm = new ChooseInventoryRecordForm())
+		    {
+		        popupSelectProductInventoryForm.InitData(productInventoryVdc);
+		        popupSelectProductInventoryForm.ShowDialog(this);
 
-            return popupSelectProductInventoryForm.GetSelectedUnitPrice();
+                return popupSelectProductInventoryForm.GetSelectedUnitPrice();
+		    }
 		}
 
         public InventoryVdc ShowChooseInventoryUnitPrice(List<InventoryRecordVdc> productInventoryVdc)
         {
-            var popupSelectProductInventoryForm = new ChooseInventoryRecordForm();
-            popupSelectProductInventoryForm.InitData(productInventoryVdc);
-            popupSelectProductInventoryForm.ShowDialog(this);
+            using (var popupSelectProductInventoryForm = new ChooseInventoryRecordForm())
+            {
+                popupSelectProductInventoryForm.InitData(productInventoryVdc);
+                popupSelectProductInventoryForm.ShowDialog(this);
 
-            return popupSelectProductInventoryForm.GetSelectedUnitPrice();
+                return popupSelectProductInventoryForm.GetSelectedUnitPrice();
+            }
         }
 
 		public void SetShowValue2(bool showValue2)
@@ -244,12 +248,14 @@ namespace Inwentaryzator.WinFormsGUI
 
 		public void CreateProductByName(string name)
 		{
-            var newFormCreateCode = new CreateCode();
-            // The code box changes only when the dialog returns OK. Cancelling keeps the current
-            // text.
-            if (newFormCreateCode.ShowDialog() == DialogResult.OK)
+            using (var newFormCreateCode = new CreateCode())
             {
-                txtBoxProductCode.Text = newFormCreateCode.NewProductCode;
+                // The code box changes only when the dialog returns OK. Cancelling keeps the current
+                // text.
+                if (newFormCreateCode.ShowDialog() == DialogResult.OK)
+                {
+                    txtBoxProductCode.Text = newFormCreateCode.NewProductCode;
+                }
             }
 		}
 

@@ -64,10 +64,9 @@ namespace Inwentaryzator.WinFormsGUI.CustomExts
     public class CustomProductCodeSorter : IComparer
     {
         /// <summary>
-        /// Every instance shares this static field, so the constructor of the most recently created
-        /// sorter sets the direction for all sorters.
+        /// Each sorter keeps the direction its constructor was given.
         /// </summary>
-        private static int sortOrderModifier = 1;
+        private int sortOrderModifier = 1;
         private readonly int columnIndex;
 
         public CustomProductCodeSorter(SortOrder sortOrder, int columnIndex)
