@@ -48,6 +48,12 @@ namespace Inwentaryzator.Tests
             units.SetDefaultUnit(units.GetUnitByShortName("kg"));
             Assert.Equal("kg", units.GetDefaultUnit().ShortName);
             Assert.Single(units.GetAllUnits(), x => x.IsDefault);
+            // With no unit marked default, making one default adds no second set of units.
+            var kg = units.GetUnitByShortName("kg");
+            kg.IsDefault = false;
+            units.AddOrUpdateUnit(kg);
+            units.SetDefaultUnit(kg);
+            Assert.Single(units.GetAllUnits(), x => x.ShortName == "szt");
             Assert.Equal(units.GetDefaultUnitId(), units.GetUnitIdByShortName("brak-takiej"));
 
             units.DeleteUnitByShorName("skrz");

@@ -32,9 +32,11 @@ namespace Inwentaryzator.Data.DBManagerModules
         {
             get
             {
-                // The stateless session opened here is never disposed by this class and stays open
-                // as long as the returned query is in use.
-                return _sessionFactory.OpenStatelessSession().Query<Unit>();
+                // The units are read before the stateless session is disposed.
+                using (var session = _sessionFactory.OpenStatelessSession())
+                {
+                    return session.Query<Unit>().ToList().AsQueryable();
+                }
             }
         }
 
@@ -89,9 +91,8 @@ namespace Inwentaryzator.Data.DBManagerModules
             {
                 var q = session.Query<Unit>().Where(x => x.IsDefault);
 
-                // The defaults are inserted only when no unit is marked as default, even if other
-                // units already exist, which may duplicate the set.
-                if (!q.Any())
+                // The defaults are inserted only when there are no units at all.
+                if (!session.Query<Unit>().Any())
                 {
                     CreateDefaultData();
                 }
