@@ -449,10 +449,16 @@ namespace Inwentaryzator.Data
                     catch (Exception)
                     {
                         transaction.Rollback();
-                        session.Close();
-                        session = SessionFactory.OpenSession();
-                        session.Delete(record);
-                        session.SaveOrUpdate(record);
+                        // The caller's session stays open for the next chunks, emptied of the failed
+                        // state; the record is written again in a session of its own.
+                        session.Clear();
+                        using (var newSession = SessionFactory.OpenSession())
+                        using (var newTransaction = newSession.BeginTransaction())
+                        {
+                            newSession.Delete(record);
+                            newSession.SaveOrUpdate(record);
+                            newTransaction.Commit();
+                        }
                     }
                 }
             }
@@ -651,8 +657,8 @@ namespace Inwentaryzator.Data
                     ProductCode = t.t.products.Code,
                     ProductName = t.t.products.Name,
                     UnitShortName = t.units.ShortName,
-                    Value = t.t.inventory.Amount*t.t.inventory.UnitPrice,
-                    Value2 = t.t.inventory.Amount*t.t.inventory.UnitPrice2,
+                    Value = Math.Round(t.t.inventory.Amount*t.t.inventory.UnitPrice, 2),
+                    Value2 = Math.Round(t.t.inventory.Amount*t.t.inventory.UnitPrice2, 2),
                     LastUpdate = t.t.inventory.LastUpdate
                 }).ToList();
             }

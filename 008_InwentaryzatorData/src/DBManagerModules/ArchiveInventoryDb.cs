@@ -142,7 +142,7 @@ namespace Inwentaryzator.Data.DBManagerModules
 
         /// <summary>
         /// Deletes in a transaction; any failure, including a missing id, is rolled back and
-        /// swallowed, so the caller is never told whether anything was deleted.
+        /// passed on to the caller.
         /// </summary>
         public void DeleteArchive(int id)
         {
@@ -163,6 +163,7 @@ namespace Inwentaryzator.Data.DBManagerModules
                     catch (Exception)
                     {
                         transaction.Rollback();
+                        throw;
                     }
                 }
             }

@@ -42,7 +42,7 @@ namespace Inwentaryzator.Data.DBManagerModules
                 var sessionData = session.Query<Product>();
                 // Products with a UnitId below 1 have no unit and get the default unit assigned
                 // before the list is returned.
-                var productsWithoutUnit = sessionData.Where(x => x.UnitId < 1);
+                var productsWithoutUnit = sessionData.Where(x => x.UnitId < 1).ToList();
                 // If no unit is flagged as default this is null, and those products are saved with
                 // a null unit.
                 var defaultUnit = session.Query<Unit>().FirstOrDefault(x => x.IsDefault);
