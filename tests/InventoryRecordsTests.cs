@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Inventories.DataAccess.Entities;
+using Inwentaryzator.Logic.DataContainerMapping;
 using Xunit;
 
 namespace Inwentaryzator.Tests
@@ -54,6 +55,15 @@ namespace Inwentaryzator.Tests
 
             var diff = db.GetInventoryExportRecords(true);
             Assert.Equal("1", Assert.Single(diff).ProductCode);
+        }
+
+        [Fact]
+        public void TheFirstPageOfProductsStartsAtTheFirstProduct()
+        {
+            Database.Product("9001", "Pierwsza");
+            Database.Product("9002", "Druga");
+            Assert.Equal(Database.Manager.ProductDb.GetAllProducts().Take(2).Select(x => x.Code),
+                         MapViewDataContainersDataEntities.MappingProducts(1, 2).Select(x => x.Code));
         }
 
         [Fact]

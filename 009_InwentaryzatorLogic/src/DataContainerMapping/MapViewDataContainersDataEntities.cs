@@ -299,9 +299,9 @@ namespace Inwentaryzator.Logic.DataContainerMapping
             if (productListAll.Count > 0)
             {
                 // The upper bound stops at the list end, so the last page may be short or empty.
-                for (int i = ini; i <= fin && i < productListAll.Count; i++)
+                for (int i = ini; i <= fin && i <= productListAll.Count; i++)
                 {
-                    var tempProduct = productListAll[i];
+                    var tempProduct = productListAll[i - 1];
 
                     var pVdc = new ProductVDC()
                     {
