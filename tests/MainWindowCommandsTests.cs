@@ -133,10 +133,13 @@ namespace Inwentaryzator.Tests
                 Assert.StartsWith("Wyeksportowano pozycji: 3.", Window.ExportTransferFile(file));
                 Assert.Empty(Database.Manager.getAllInventoryRecords());
 
+                // Two records here at the file's prices of one product: its amount goes to one of them.
+                Database.Count(Database.Product("123", "Chleb"), 1, 2);
+                Database.Count(Database.Product("123", "Chleb"), 1, 2);
                 Assert.EndsWith("Zaimportowano pozycji: 3.", Window.ImportTransferFile(file));
-                Assert.Equal(8, Database.Manager.getAllInventoryRecords().Sum(x => x.Amount));
+                Assert.Equal(10, Database.Manager.getAllInventoryRecords().Sum(x => x.Amount));
                 Assert.EndsWith("Ten plik został już zaimportowany.", Window.ImportTransferFile(file));
-                Assert.Equal(3, Database.Manager.getAllInventoryRecords().Count);
+                Assert.Equal(4, Database.Manager.getAllInventoryRecords().Count);
                 File.Delete(file);
             });
         }

@@ -122,10 +122,10 @@ namespace Inwentaryzator.Logic.InventoryExportImportModule
                         var iventoryRecords = session.QueryOver<InventoryRecord>(() => inventoryRecord)
                             .Left.JoinAlias(() => inventoryRecord.Product, () => product)
                             .Where(x => x.UnitPrice == record.InventoryUnitPrice && x.UnitPrice2 == record.InventoryUnitPrice2)
-                            .Where(Restrictions.On(() => product.Code).IsNotNull && Restrictions.On(() => product.Code).IsLike(record.ProductCode))
+                            .Where(() => product.Code == record.ProductCode)
                             .List();
 
-                        if (iventoryRecords.Count == 1)
+                        if (iventoryRecords.Count >= 1)
                         {
                             var inventoryRecordForUpdate = iventoryRecords.First();
                             inventoryRecordForUpdate.Amount += record.InventoryAmount;
