@@ -51,8 +51,8 @@ namespace Inwentaryzator.Logic.PdfService
             // bypass the document's flow and margins.
             var cb = writer.DirectContent;
 
-            // Any exception during drawing is swallowed. The document is still closed in finally,
-            // so a partial file can be left behind.
+            // Any exception during drawing is passed on to the caller. The document is still
+            // closed in finally, so a partial file can be left behind.
             try
             {
                 //Strona tytulowa
@@ -78,7 +78,7 @@ namespace Inwentaryzator.Logic.PdfService
             }
             catch (Exception)
             {
-
+                throw;
             }
             finally
             {
