@@ -115,11 +115,11 @@ namespace Inwentaryzator.Tests
                 Assert.StartsWith("3;5901234123457;Mleko;2;2;", lines[3]);
                 Assert.Equal(10, lines[3].Split(';').Length);
 
-                // A saved column map: the numbering column's name heads the numbers.
-                Database.Manager.SaveExportColumnSettings(new List<ExportColumnsMap> { new ExportColumnsMap { PropertyName = "ProductName", DisplayName = "Nazwa" }, new ExportColumnsMap { PropertyName = "InventoryAmount", DisplayName = "Ilość" } });
+                // A saved map of one column: the numbering column's name heads the numbers.
+                Database.Manager.SaveExportColumnSettings(new List<ExportColumnsMap> { new ExportColumnsMap { PropertyName = "ProductName", DisplayName = "Nazwa" } });
                 Window.ExportCsv(file, settings);
                 Database.Manager.SaveExportColumnSettings(new List<ExportColumnsMap>());
-                Assert.Equal(new[] { "Lp.;Nazwa;Ilość", "1;Masło;1" }, Encoding.GetEncoding(1250).GetString(File.ReadAllBytes(file)).Split('\n').Take(2));
+                Assert.Equal(new[] { "Lp.;Nazwa", "1;Masło" }, Encoding.GetEncoding(1250).GetString(File.ReadAllBytes(file)).Split('\n').Take(2));
                 File.Delete(file);
             });
         }

@@ -60,9 +60,9 @@ namespace Inventories.Infrastructure.Exports
                             // Each row starts with a running number from 1, one column ahead of
                             // the data fields.
                             csvWriter.WriteField(i++);
-                            // Every row must be an object array; any other type throws an invalid
-                            // cast.
-                            foreach (var field in (object[])row)
+                            // A row is an object array, or a single value when only one column is
+                            // exported.
+                            foreach (var field in row as object[] ?? new[] { row })
                             {
                                 csvWriter.WriteField(field);
                             }
