@@ -27,9 +27,9 @@ namespace Inventories.DataAccess
             {
                 CurrentSessionContext.Bind(config.OpenSession());
             }
-            ownsSession = ownedSession != config.GetCurrentSession();
-            if (ownsSession) ownedSession = config.GetCurrentSession();
-
+            var session = config.GetCurrentSession();
+            ownsSession = ownedSession != session;
+            if (ownsSession) ownedSession = session;
         }
 
         public void Flush()
