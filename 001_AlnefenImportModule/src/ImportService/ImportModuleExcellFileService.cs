@@ -149,7 +149,7 @@ namespace Alnefen.ImportModule.ImportService
                     // This is the last row number to read, not a count. For a used range of
                     // A1:D100, Rows is 100, so reading stops at row 31. With a header that gives
                     // data rows 2 to 31 (30 rows); without one, rows 1 to 31 (31 rows).
-                    var previewData = excelTab.Rows > 30 ? excelTab.Start.Row + 30 : excelTab.End.Row;
+                    var previewLastRow = excelTab.Rows > 30 ? excelTab.Start.Row + 30 : excelTab.End.Row;
                     foreach (var cell in Enumerable.Range(excelTab.Start.Column, excelTab.Columns).Select(c => worksheet.Cells[excelTab.Start.Row, c]))
                     {
                         // Uses the header text, or the cell address such as "A1" when there is no
@@ -166,7 +166,7 @@ namespace Alnefen.ImportModule.ImportService
                         });
                     }
 
-                    for (var i = excelTab.Start.Row + headerLineOffset; i <= previewData; i++)
+                    for (var i = excelTab.Start.Row + headerLineOffset; i <= previewLastRow; i++)
                     {
                         // Each row has one string per column in the range, with null cells read as
                         // empty strings. A row that Rows.Add rejects is logged and skipped, and
@@ -251,11 +251,11 @@ namespace Alnefen.ImportModule.ImportService
                     var headerLineOffset = ImportModel.ExcelModel.HasHeader ? 1 : 0;
                     // Last row number of the range, used as an inclusive bound rather than a row
                     // count.
-                    var numRows = excelTab.End.Row;
+                    var lastRow = excelTab.End.Row;
                     // Skips the header row when HasHeader is set.
                     var starIndex = excelTab.Start.Row + headerLineOffset;
 
-                    for (var i = starIndex; i <= numRows; i++)
+                    for (var i = starIndex; i <= lastRow; i++)
                     {
                         var row = Enumerable.Range(excelTab.Start.Column, excelTab.Columns).Select(c => worksheet.Cells[i, c].Value?.ToString() ?? string.Empty).ToArray();
                         try
