@@ -253,9 +253,9 @@ namespace Alnefen.ImportModule.ImportService
                     // count.
                     var lastRow = excelTab.End.Row;
                     // Skips the header row when HasHeader is set.
-                    var starIndex = excelTab.Start.Row + headerLineOffset;
+                    var startIndex = excelTab.Start.Row + headerLineOffset;
 
-                    for (var i = starIndex; i <= lastRow; i++)
+                    for (var i = startIndex; i <= lastRow; i++)
                     {
                         var row = Enumerable.Range(excelTab.Start.Column, excelTab.Columns).Select(c => worksheet.Cells[i, c].Value?.ToString() ?? string.Empty).ToArray();
                         try
