@@ -219,8 +219,8 @@ namespace SolmeRix.PrestaShopOnlineModule
 
         private string getXmlFromRequest(string extendedUrl)
         {
-            RESTRequest rrCustomers = new RESTRequest(this.prestaUrl, this.prestaKey, "");
-            return rrCustomers.requestByAuthorizedGET(extendedUrl);
+            RESTRequest request = new RESTRequest(this.prestaUrl, this.prestaKey, "");
+            return request.requestByAuthorizedGET(extendedUrl);
         }
 
         /// <summary>
