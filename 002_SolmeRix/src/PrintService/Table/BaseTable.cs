@@ -246,7 +246,7 @@ namespace SolmeRix.PrintService.Table
         {
             float maxHeight = 0;
 
-            SolidBrush whiteBrush = new SolidBrush(Color.LightYellow);
+            SolidBrush lightYellowBrush = new SolidBrush(Color.LightYellow);
 
             currYPrintPos += upLineOffset;
             int currentCellIndex = 0;
@@ -304,7 +304,7 @@ namespace SolmeRix.PrintService.Table
                 currentCellIndex++;
             }
 
-            whiteBrush.Dispose();
+            lightYellowBrush.Dispose();
             currYPrintPos += (int)maxHeight;
             return currYPrintPos;
         }
