@@ -149,7 +149,7 @@ namespace SolmeRix.PrintService.Table
 
             // Gap above a row's text is a quarter of the row font size, for example 2 for an
             // 8-point font.
-            upLineOffset = (int)((float)tableRowFont.Size / 4);
+            upLineOffset = (int)(tableRowFont.Size / 4);
             setMeasureText(p.GraphicsHandler);
 
             if (IsTitle)
