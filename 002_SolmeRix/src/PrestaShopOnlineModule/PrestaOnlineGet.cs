@@ -41,8 +41,7 @@ namespace SolmeRix.PrestaShopOnlineModule
 
         public List<int> getCustomersIdList()
         {
-            List<int> customersIds = getIdList("customers/customer");
-            return customersIds;
+            return getIdList("customers/customer");
         }
 
         /// <summary>
@@ -96,8 +95,7 @@ namespace SolmeRix.PrestaShopOnlineModule
 
         public List<int> getOrdersIdList()
         {
-            List<int> ordersIds = getIdList("orders/order");
-            return ordersIds;
+            return getIdList("orders/order");
         }
 
         /// <summary>

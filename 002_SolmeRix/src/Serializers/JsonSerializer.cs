@@ -14,8 +14,7 @@ namespace SolmeRix.Serializers
 
         public T deserialize<T>(string serializedString)
         {
-            T retObj = JsonConvert.DeserializeObject<T>(serializedString);
-            return retObj;
+            return JsonConvert.DeserializeObject<T>(serializedString);
         }
     }
 }

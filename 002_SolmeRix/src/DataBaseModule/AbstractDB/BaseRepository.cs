@@ -24,8 +24,7 @@ namespace SolmeRix.DataBaseModule.AbstractDB
 
         public virtual T getById(int id)
         {
-            var entity = uow.setOfEntities<T>().SingleOrDefault(x => x.Id == id);
-            return entity;
+            return uow.setOfEntities<T>().SingleOrDefault(x => x.Id == id);
         }
 
         public virtual List<T> getById(List<int> idList)
@@ -37,8 +36,7 @@ namespace SolmeRix.DataBaseModule.AbstractDB
 
         public virtual IEnumerable<T> getAll()
         {
-            var entities = uow.setOfEntities<T>().ToList();
-            return entities;
+            return uow.setOfEntities<T>().ToList();
         }
 
         public virtual void add(T entity)
