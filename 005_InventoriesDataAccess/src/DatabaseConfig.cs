@@ -14,7 +14,7 @@ namespace Inventories.DataAccess
         public string ConnectionString { get; }
         private ISessionFactory sessionFactory;
         private string dbFilename = "inwentaryzator.db";
-        private string dbFilename2 = "products.db";
+        private string productsDbFilename = "products.db";
 
         public DatabaseConfig(string connectionString)
         {
@@ -71,7 +71,7 @@ namespace Inventories.DataAccess
             // The full path has to be set before CreateConfiguration, which reads dbFilename for
             // both the connection and the existence check.
             this.dbFilename = programDataPath + @"\" + this.dbFilename;
-            this.dbFilename2 = programDataPath + @"\" + this.dbFilename2;
+            this.productsDbFilename = programDataPath + @"\" + this.productsDbFilename;
 
             var configuration = this.CreateConfiguration(connectionString);
             this.sessionFactory = configuration.BuildSessionFactory();
