@@ -129,7 +129,7 @@ namespace Inventories.DataAccess
             {
                 // Any validation failure, whatever its cause, triggers an additive update;
                 // SchemaUpdate adds tables and columns but drops nothing.
-                var isSchemaUpdated = false;
+                var isSchemaUpdateNeeded = false;
 
                 try
                 {
@@ -137,10 +137,10 @@ namespace Inventories.DataAccess
                 }
                 catch
                 {
-                    isSchemaUpdated = true;
+                    isSchemaUpdateNeeded = true;
                 }
 
-                if (isSchemaUpdated)
+                if (isSchemaUpdateNeeded)
                 {
                     // An update error is passed on, so the factory is not built on a
                     // schema that still mismatches.
