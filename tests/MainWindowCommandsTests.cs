@@ -105,7 +105,7 @@ namespace Inwentaryzator.Tests
             Ui.Run(Window =>
             {
                 var file = Seed();
-                var settings = new CsvParamSettings { SeparatorId = 0, CodePageId = 1, QuotaMarks = false };
+                var settings = new CsvParamSettings { SeparatorId = 0, CodePageId = 1, QuoteMarks = false };
                 Assert.StartsWith("Zapisano", Window.ExportCsv(file, settings));
                 var lines = Encoding.GetEncoding(1250).GetString(File.ReadAllBytes(file)).TrimEnd().Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
                 Assert.Equal("Lp.;Kod produktu;Nazwa;Ilość;Stan magazynu;JM;Cena;Wartość;Cena 2;Wartość 2", lines[0]);

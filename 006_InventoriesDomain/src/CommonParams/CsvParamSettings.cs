@@ -13,7 +13,7 @@ namespace Inventories.Domain.CommonParams
     /// Defaults: header on, quote marks on, separator and code page Id 0, and no skipped lines.
     /// </summary>
     private bool _hasHeader = true;
-    private bool _quotaMarks = true;
+    private bool _quoteMarks = true;
     private int _codePageId;
     private int _separatorId;
     private int _skipLines;
@@ -87,16 +87,16 @@ namespace Inventories.Domain.CommonParams
       }
     }
 
-    public bool QuotaMarks
+    public bool QuoteMarks
     {
       get
       {
-        return _quotaMarks;
+        return _quoteMarks;
       }
       set
       {
-        _quotaMarks = value;
-        OnPropertyChanged("QuotaMarks");
+        _quoteMarks = value;
+        OnPropertyChanged("QuoteMarks");
       }
     }
 

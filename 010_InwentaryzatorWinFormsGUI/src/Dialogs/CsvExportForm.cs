@@ -15,7 +15,7 @@ namespace Inwentaryzator.WinFormsGUI.Dialogs
             InitializeComponent();
             comboSeparator.DataSource = SeparatorsDef.Separators;
             comboCodePage.DataSource = CodePageDef.CodePages;
-            checkQuotes.Checked = Settings.QuotaMarks;
+            checkQuotes.Checked = Settings.QuoteMarks;
         }
 
         public CsvParamSettings Settings { get; } = new CsvParamSettings();
@@ -24,7 +24,7 @@ namespace Inwentaryzator.WinFormsGUI.Dialogs
         {
             Settings.SeparatorId = ((DtoConstDefs)comboSeparator.SelectedItem).Id;
             Settings.CodePageId = ((DtoConstDefs)comboCodePage.SelectedItem).Id;
-            Settings.QuotaMarks = checkQuotes.Checked;
+            Settings.QuoteMarks = checkQuotes.Checked;
         }
 
         #region Component Designer generated code

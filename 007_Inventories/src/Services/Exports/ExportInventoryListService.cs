@@ -48,7 +48,7 @@ namespace Inventories.Services.Exports
                 CultureInfo = CultureInfo.CurrentCulture,
                 Delimiter = CsvParamSettings.Delimeter,
                 Encoding = Encoding.GetEncoding(CsvParamSettings.CodePageName),
-                QuoteAllFields = CsvParamSettings.QuotaMarks
+                QuoteAllFields = CsvParamSettings.QuoteMarks
             };
 
             var csvExportGenerator = new GenericCsvExport(exportColumnsMap.Select(x => x.DisplayName).ToList(), lines, csvFileConfiguration);
