@@ -30,7 +30,6 @@ namespace Inventories.Infrastructure.Exports
 
         public byte[] Generate()
         {
-            byte[] res;
             var csvConfiguration = new CsvConfiguration
             {
                 CultureInfo = csvFileConfiguration.CultureInfo,
@@ -72,9 +71,8 @@ namespace Inventories.Infrastructure.Exports
                 }
                 // Read after the writers are disposed so all buffered text has been flushed into
                 // the stream.
-                res = memoryStream.ToArray();
+                return memoryStream.ToArray();
             }
-            return res;
         }
     }
 }
