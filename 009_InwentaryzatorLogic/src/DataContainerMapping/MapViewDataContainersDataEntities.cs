@@ -169,9 +169,9 @@ namespace Inwentaryzator.Logic.DataContainerMapping
         public static List<InventoryVdc> MappingInventoryRecordsToInventoryVdc(List<InventoryRecord> irList)
         {
             var retList = new List<InventoryVdc>();
-            // Despite the name, the threshold is 30: up to 30 records fetch products one by one by
-            // id, more load the whole product list once.
-            bool isLess20 = irList.Count <= 30;
+            // Up to 30 records fetch products one by one by id, more load the whole product list
+            // once.
+            bool isAtMost30 = irList.Count <= 30;
             if (irList.Count == 0)
             {
                 return new List<InventoryVdc>();
@@ -182,7 +182,7 @@ namespace Inwentaryzator.Logic.DataContainerMapping
             List<Product> productListAll = null;
             // productListAll stays null for small lists, which is fine because only the id lookup
             // branch runs then.
-            if (!isLess20)
+            if (!isAtMost30)
             {
                 stopper.Start();
                 productListAll = DbManager.ProductDb.GetAllProducts();
@@ -214,7 +214,7 @@ namespace Inwentaryzator.Logic.DataContainerMapping
                 foreach (var tempProductId in productsIds)
                 {
                     Product tempProduct;
-                    if (isLess20)
+                    if (isAtMost30)
                     {
                         // dużo szybsze kiedy zaznacza się mniej pozycji, ponieważ używa selecta z id (index) zamiast przeszukiwać całą listę
                         tempProduct = DbManager.ProductDb.GetProductById(tempProductId);
