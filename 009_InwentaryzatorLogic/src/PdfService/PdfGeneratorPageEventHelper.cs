@@ -33,7 +33,6 @@ namespace Inwentaryzator.Logic.PdfService
             float textBase = document.PageSize.GetBottom(document.BottomMargin - 10);
             float posEnd = document.PageSize.GetRight(document.RightMargin);
 
-            var x = document.PageSize.Width / 2;
             int pageN = writer.CurrentPageNumber;
             const string pageS = "Strona "+ "{0}" + " z ";
             string text = pageS.Replace("{0}", pageN.ToString());
