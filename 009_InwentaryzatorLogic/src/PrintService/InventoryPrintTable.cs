@@ -76,7 +76,7 @@ namespace Inwentaryzator.Logic.PrintService
             // The cell order here has to match the cell order in addRows, column by column.
             addHeaderCell(new HeaderCell("Lp.", 32));
             addHeaderCell(new HeaderCell("Kod produktu", 75));
-            addHeaderCell(new HeaderCell("Nazwa", (uint)(437 - spacing)));
+            addHeaderCell(new HeaderCell("Nazwa", 437 - spacing));
             addHeaderCell(new HeaderCell("Ilość", 25));
             addHeaderCell(new HeaderCell("JM", 18));
             addHeaderCell(new HeaderCell("Cena [zł]", 46));
