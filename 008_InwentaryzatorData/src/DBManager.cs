@@ -44,11 +44,11 @@ namespace Inwentaryzator.Data
         private readonly LoggerManager logger = LoggerManager.Instance;
 
         private string dbFilename = "inwentaryzator.db";
-        private string dbFilename2 = "products.db";
+        private string dbFilenameProducts = "products.db";
         private bool isAllowed = false;
 
         private bool isNewDB;
-        private bool isNewDB2;
+        private bool isNewDBProducts;
         public ISessionFactory SessionFactory;
         public ISessionFactory SessionFactoryProducts;
 
@@ -97,7 +97,7 @@ namespace Inwentaryzator.Data
             }
 
             dbFilename = dataDirectory + @"\" + dbFilename;
-            dbFilename2 = dataDirectory + @"\" + dbFilename2;
+            dbFilenameProducts = dataDirectory + @"\" + dbFilenameProducts;
 
             checkIfNewDb();
 
@@ -174,21 +174,21 @@ namespace Inwentaryzator.Data
         private ISessionFactory createSessionFactoryProducts()
         {
             return Fluently.Configure()
-                .Database(SQLiteConfiguration.Standard.UsingFileWithPassword(dbFilename2, "<database-password>"))
+                .Database(SQLiteConfiguration.Standard.UsingFileWithPassword(dbFilenameProducts, "<database-password>"))
                 .Mappings(m =>
                 {
                     m.FluentMappings.Add<ProductCodeEntityMap>();
                     m.FluentMappings.Add<UnitEntityMap>();
                 })
                 .ExposeConfiguration(cfg => cfg.SetProperty("connection.isolation", "ReadCommitted"))
-                .ExposeConfiguration(buildSchema2)
+                .ExposeConfiguration(buildSchemaProducts)
                 .BuildSessionFactory();
         }
 
         private void checkIfNewDb()
         {
             isNewDB = !File.Exists(dbFilename);
-            isNewDB2 = !File.Exists(dbFilename2);
+            isNewDBProducts = !File.Exists(dbFilenameProducts);
         }
 
         private void buildSchema(Configuration config)
@@ -222,9 +222,9 @@ namespace Inwentaryzator.Data
             }
         }
 
-        private void buildSchema2(Configuration config)
+        private void buildSchemaProducts(Configuration config)
         {
-            if (isNewDB2)
+            if (isNewDBProducts)
             {
                 logger.trace(LoggerChannels.SYSTEM, "Utworzenie nowego schematu bazy danych");
                 new SchemaExport(config).Create(true, true);
