@@ -389,14 +389,14 @@ namespace Inwentaryzator.Data
             const int chunkSize = 20;
             if (irRecords == null) throw new ArgumentNullException("List is null");
             if (irRecords.Count == 0) return;
-            var stuffIdSplitted = irRecords.Select((x, i) => new {Index = i, Value = x})
+            var chunks = irRecords.Select((x, i) => new {Index = i, Value = x})
                 .GroupBy(x => x.Index / chunkSize)
                 .Select(x => x.Select(v => v.Value).ToList()).ToList();
             var addedList = new List<InventoryRecord>();
             var updatedList = new List<InventoryRecord>();
             using (var session = SessionFactory.OpenSession())
             {
-                foreach (var irList in stuffIdSplitted)
+                foreach (var irList in chunks)
                 {
                     using (var transaction = session.BeginTransaction())
                     {
@@ -469,25 +469,25 @@ namespace Inwentaryzator.Data
             using (var session = SessionFactory.OpenSession())
             using (var transaction = session.BeginTransaction())
             {
-                var foundedList =
+                var foundList =
                     session.Query<InventoryRecord>()
                         .Where(
                             ir =>
                                 ir.Product.Id == inventoryRecord.Product.Id && ir.UnitPrice == inventoryRecord.UnitPrice &&
                                 ir.UnitPrice2 == inventoryRecord.UnitPrice2).ToList();
-                if (foundedList.Count <= 1)
+                if (foundList.Count <= 1)
                     return;
-                var radordWithGoodId = foundedList.First(x => x.Id == inventoryRecord.Id);
-                foreach (var element in foundedList)
+                var recordWithGoodId = foundList.First(x => x.Id == inventoryRecord.Id);
+                foreach (var element in foundList)
                 {
-                    if (element.Id != radordWithGoodId.Id)
+                    if (element.Id != recordWithGoodId.Id)
                     {
-                        radordWithGoodId.Amount = radordWithGoodId.Amount + element.Amount;
+                        recordWithGoodId.Amount = recordWithGoodId.Amount + element.Amount;
                         session.Delete(element);
                     }
                 }
-                radordWithGoodId.LastUpdate = DateTime.Now;
-                session.SaveOrUpdate(radordWithGoodId);
+                recordWithGoodId.LastUpdate = DateTime.Now;
+                session.SaveOrUpdate(recordWithGoodId);
                 transaction.Commit();
             }
         }
@@ -948,8 +948,8 @@ namespace Inwentaryzator.Data
                 var remove = session.Query<AppData>().Where(x => x.KeyName == "CustomColumSettings");
                 foreach (var element in remove)
                     session.Delete(element);
-                var serrializer = new JsonSerializer();
-                var serialized = serrializer.SerializeBase64(customColumnSettings);
+                var serializer = new JsonSerializer();
+                var serialized = serializer.SerializeBase64(customColumnSettings);
                 var newAppData = new AppData()
                 {
                     KeyName = "CustomColumSettings",
@@ -984,8 +984,8 @@ namespace Inwentaryzator.Data
                 var remove = session.Query<AppData>().Where(x => x.KeyName == "CsvExportColumns");
                 foreach (var element in remove)
                     session.Delete(element);
-                var serrializer = new JsonSerializer();
-                var serialized = serrializer.SerializeBase64(customColumnSettings);
+                var serializer = new JsonSerializer();
+                var serialized = serializer.SerializeBase64(customColumnSettings);
                 var newAppData = new AppData()
                 {
                     KeyName = "CsvExportColumns",
