@@ -17,7 +17,6 @@ namespace Inwentaryzator.Data.Common
         public object Generate(ISessionImplementor session, object obj)
         {
             var dbSession = (NHibernate.ISession)session;
-            var increment = 0;
             var max = -1;
             var list = dbSession.Query<T>().ToList();
             if (list.Count > 0)
@@ -27,7 +26,7 @@ namespace Inwentaryzator.Data.Common
                 max = list.Max(x => x.getId());
             }
             // An empty table gives -1 + 1, so the first id is 0.
-            return increment + max + 1;
+            return max + 1;
         }
 
         public System.Threading.Tasks.Task<object> GenerateAsync(ISessionImplementor session, object obj, System.Threading.CancellationToken cancellationToken)

@@ -54,9 +54,7 @@ namespace Inwentaryzator.Data.DBManagerModules
                     .SingleOrDefault();
             }
             // Decompression runs after the session is closed, so it holds no database connection.
-            var decompresedObject = xmlInventory.DecompresZipAndDeserialize<BackupInventoryRecord>();
-
-            return decompresedObject;
+            return xmlInventory.DecompresZipAndDeserialize<BackupInventoryRecord>();
         }
 
         /// <summary>
