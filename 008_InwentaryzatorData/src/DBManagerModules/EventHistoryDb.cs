@@ -52,13 +52,13 @@ namespace Inwentaryzator.Data.DBManagerModules
         {
             using (var session = _sessionFactory.OpenSession())
             {
-                using (var session_transction = session.BeginTransaction())
+                using (var transaction = session.BeginTransaction())
                 {
                     // Each event is written in its own transaction; SaveOrUpdate inserts or
                     // updates depending on whether the entity is treated as new.
                     session.SaveOrUpdate(eventHistory);
 
-                    session_transction.Commit();
+                    transaction.Commit();
                 }
             }
         }
