@@ -185,7 +185,7 @@ namespace Inwentaryzator.WinFormsGUI
 
             if (_inventoryDataTable.Rows.Count == 0)
             {
-                var inventoryRecordVdcList = Presenter.GetInventoryRecordVcdList(ShowOnlyDiff);
+                var inventoryRecordVdcList = Presenter.GetInventoryRecordVdcList(ShowOnlyDiff);
 
                 _inventoryDataTable.Rows.Clear();
                 foreach (var inventoryRecordvdc in inventoryRecordVdcList)
@@ -360,7 +360,7 @@ namespace Inwentaryzator.WinFormsGUI
             // records cause 100 lookups.
             if (inventoryRecordVdcEnumerable.Count() > 100)
             {
-                var inventoryRecordVdcITer = Presenter.GetInventoryRecordVcdList(ShowOnlyDiff);
+                var inventoryRecordVdcITer = Presenter.GetInventoryRecordVdcList(ShowOnlyDiff);
 
                 _inventoryDataTable.Rows.Clear();
                 foreach (var inventoryRecordVdc in inventoryRecordVdcITer)

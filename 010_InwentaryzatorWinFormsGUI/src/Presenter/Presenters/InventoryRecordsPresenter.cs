@@ -31,7 +31,7 @@ namespace Inwentaryzator.Presenter.Presenters
             _dbManager.ProductDb.OnUpdateProducts += list => _view.UpdatingProducts(MapViewDataContainersDataEntities.MappingProducts(list));
         }
 
-        public IEnumerable<InventoryRecordVdc> GetInventoryRecordVcdList(bool showOnlyDiff)
+        public IEnumerable<InventoryRecordVdc> GetInventoryRecordVdcList(bool showOnlyDiff)
         {
             return MapViewDataContainersDataEntities.GetAllInventoryRecordsMapped(showOnlyDiff);
         }
