@@ -21,7 +21,7 @@ namespace Inwentaryzator.WinFormsGUI
 	public class InventoryInputUserControl : UserControl, IInventoryInputView, IView
 	{
 		private ProductButtonActionState _productActionState;
-		private ProductButtonActionState _productActionStatePrevoius;
+		private ProductButtonActionState _productActionStatePrevious;
 
 		public InventoryInputUserControl()
 		{
@@ -442,7 +442,7 @@ namespace Inwentaryzator.WinFormsGUI
 			// The state before the switch to SaveProductData decides where cancel goes. From
 			// FindProduct (new or central-base product) the view resets. From EditProduct the
 			// product is looked up again. A previous state of SaveProductData throws.
-			switch (_productActionStatePrevoius)
+			switch (_productActionStatePrevious)
 			{
 				case ProductButtonActionState.FindProduct:
 					StateOnCancelAddNewProduct();
@@ -462,7 +462,7 @@ namespace Inwentaryzator.WinFormsGUI
 		{
 			// Copy the old state before overwriting it, because btnCancelEdit_Click reads it.
 			// Setting a new state twice in a row loses the earlier one.
-			_productActionStatePrevoius = _productActionState;
+			_productActionStatePrevious = _productActionState;
 			_productActionState = pbas;
 		}
 
