@@ -72,12 +72,12 @@ namespace Inwentaryzator.WinFormsGUI
             // Computed column holding the length of ProductCode. ChangeSortOrder sorts on it
             // before the code itself, so codes "9", "10" and "100" come out as 9, 10, 100 and not
             // as 10, 100, 9.
-            var columnIdiProductCodeLen =
+            var productCodeLenColumn =
                 new DataColumn {ColumnName = "ProductCodeLen", DataType = typeof(Int32), Expression = "LEN([ProductCode])"};
             // The expression column is added after the property columns, so the positional arrays
             // from ToObjectArray never have to fill it. Its value is recalculated whenever
             // ProductCode changes.
-            _inventoryDataTable.Columns.Add(columnIdiProductCodeLen);
+            _inventoryDataTable.Columns.Add(productCodeLenColumn);
 
             _inventoryListBound.DataSource = _inventoryDataTable;
 
