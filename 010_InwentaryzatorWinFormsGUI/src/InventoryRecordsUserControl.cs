@@ -354,16 +354,16 @@ namespace Inwentaryzator.WinFormsGUI
 
             // Materialised once, so the count and the loop below do not enumerate the caller's
             // sequence twice.
-            var inventoryRecordVdcEnumerable = inventoryRecordVdcList.ToList();
+            var changedRecords = inventoryRecordVdcList.ToList();
             // More than 100 changed records trigger one full reload from the presenter instead of
             // one Select per record. For example, 101 records cause a single reload, while 100
             // records cause 100 lookups.
-            if (inventoryRecordVdcEnumerable.Count() > 100)
+            if (changedRecords.Count() > 100)
             {
-                var inventoryRecordVdcITer = Presenter.GetInventoryRecordVdcList(ShowOnlyDiff);
+                var allRecords = Presenter.GetInventoryRecordVdcList(ShowOnlyDiff);
 
                 _inventoryDataTable.Rows.Clear();
-                foreach (var inventoryRecordVdc in inventoryRecordVdcITer)
+                foreach (var inventoryRecordVdc in allRecords)
                 {
                     _inventoryDataTable.Rows.Add(inventoryRecordVdc.ToObjectArray());
                 }
@@ -372,7 +372,7 @@ namespace Inwentaryzator.WinFormsGUI
             {
                 // On the per-record path, a record whose id is not already in the table is skipped
                 // and never added.
-                foreach (var record in inventoryRecordVdcEnumerable)
+                foreach (var record in changedRecords)
                 {
                     var selectRow =
                         _inventoryDataTable.Select($"{nameof(InventoryRecordVdc.InventoryRecordId)} = {record.InventoryRecordId}")
