@@ -358,7 +358,7 @@ namespace Inwentaryzator.WinFormsGUI
             // More than 100 changed records trigger one full reload from the presenter instead of
             // one Select per record. For example, 101 records cause a single reload, while 100
             // records cause 100 lookups.
-            if (changedRecords.Count() > 100)
+            if (changedRecords.Count > 100)
             {
                 var allRecords = Presenter.GetInventoryRecordVdcList(ShowOnlyDiff);
 
