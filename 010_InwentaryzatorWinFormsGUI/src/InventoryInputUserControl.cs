@@ -181,14 +181,14 @@ namespace Inwentaryzator.WinFormsGUI
 
             // A null amount leaves the label showing its previous value rather than 0.
             if (amountCounted != null)
-                lblCountedAmount.Text = (amountCounted.HasValue ? amountCounted.ToString() : null) ?? "0.0";
+                lblCountedAmount.Text = amountCounted?.ToString() ?? "0.0";
             
-            txtBoxUnitPrice.Text = (unitPrice.HasValue ? unitPrice.ToString() : null) ?? "0.0";
-            txtBoxUnitPrice2.Text = (unitPrice2.HasValue ? unitPrice2.ToString() : null) ?? "0.0";
+            txtBoxUnitPrice.Text = unitPrice?.ToString() ?? "0.0";
+            txtBoxUnitPrice2.Text = unitPrice2?.ToString() ?? "0.0";
 
             // A null warehouse amount likewise keeps the box's previous text.
             if(warehouseAmount.HasValue)
-                txtBoxWhAmount.Text = (warehouseAmount.HasValue ? warehouseAmount.ToString() : null) ?? "0";
+                txtBoxWhAmount.Text = warehouseAmount?.ToString() ?? "0";
 
             txtBoxAmountCounted.Focus();
 		}
