@@ -18,7 +18,7 @@ namespace Inwentaryzator.WinFormsGUI
 	/// <summary>
 	/// UserControl: The View
 	/// </summary>
-	public class InventoryInputUserControl : UserControl, IInventoryInputView, IView
+	public class InventoryInputUserControl : UserControl, IInventoryInputView
 	{
 		private ProductButtonActionState _productActionState;
 		private ProductButtonActionState _productActionStatePrevious;
