@@ -264,12 +264,12 @@ namespace Inwentaryzator.WinFormsGUI
             MessageBox.Show("Dla produktu o kodzie: " + code + "\nStwierdzono niespójność nazw\n\nNazwa wprowadzona: " + name + "\n\nNazwa w bazie: " + firstProductName, "Błąd spójności nazw");
 		}
 
-		public void SetShowWarehouseAmount(bool showAmountDiff)
+		public void SetShowWarehouseAmount(bool showWarehouseAmount)
 		{
 			// This affects visibility only. The warehouse text is still sent with each inventory
 			// save.
-			txtBoxWhAmount.Visible = showAmountDiff;
-            label11.Visible = showAmountDiff;
+			txtBoxWhAmount.Visible = showWarehouseAmount;
+            label11.Visible = showWarehouseAmount;
 		}
 
         public void ShowInfoAboutFindingProductNameInCentralBase(string productCode)

@@ -34,7 +34,7 @@ namespace Inwentaryzator.Presenter.ViewInterfaces
 
         void ShowMessageOnInconsistentNames(string code, string firstProductName, string name);
 
-        void SetShowWarehouseAmount(bool showAmountDiff);
+        void SetShowWarehouseAmount(bool showWarehouseAmount);
 
         void ShowInfoAboutFindingProductNameInCentralBase(string productCode);
 
