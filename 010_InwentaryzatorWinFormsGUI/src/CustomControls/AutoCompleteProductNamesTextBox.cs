@@ -200,7 +200,7 @@ namespace Inwentaryzator.WinFormsGUI.CustomControls
                         // Rows are bound to Product objects from SourceData, so the cast holds for
                         // every row.
                         SelectedItem = (Product)_gridView.SelectedRows[0].DataBoundItem;
-                        Text = ((Product)_gridView.SelectedRows[0].DataBoundItem).Name;
+                        Text = SelectedItem.Name;
                         // The picked name is not searched again when the key comes up.
                         _formerValue = Text;
                         ResetListBox();
