@@ -410,7 +410,7 @@ namespace Inwentaryzator.WinFormsGUI
 			{
 			    if (txtBoxProductCode.Text.IsNullEmptyWhite() && txtBoxProductName.Text.IsNullEmptyWhite())
 			    {
-			        System.Windows.Forms.SendKeys.Send("{TAB}");
+			        SendKeys.Send("{TAB}");
 			    }
 			    else
 			    {
