@@ -458,12 +458,12 @@ namespace Inwentaryzator.WinFormsGUI
 		}
 
 		//zmiana descporytora wcześniejszego stanu z nowym
-		private void SetNewProductButtonActionState(ProductButtonActionState pbas)
+		private void SetNewProductButtonActionState(ProductButtonActionState newState)
 		{
 			// Copy the old state before overwriting it, because btnCancelEdit_Click reads it.
 			// Setting a new state twice in a row loses the earlier one.
 			_productActionStatePrevious = _productActionState;
-			_productActionState = pbas;
+			_productActionState = newState;
 		}
 
 		#endregion
