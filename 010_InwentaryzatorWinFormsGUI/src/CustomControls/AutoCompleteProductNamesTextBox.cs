@@ -264,8 +264,7 @@ namespace Inwentaryzator.WinFormsGUI.CustomControls
                 return;
             }
             _formerValue = Text;
-            var existing = Text;
-            if (SourceData != null && existing.Length > 0)
+            if (SourceData != null && Text.Length > 0)
             {
                 List<Product> allNames = SourceData(Text).ToList();
 
