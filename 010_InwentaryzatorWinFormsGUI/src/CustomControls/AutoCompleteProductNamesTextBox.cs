@@ -266,16 +266,16 @@ namespace Inwentaryzator.WinFormsGUI.CustomControls
             _formerValue = Text;
             if (SourceData != null && Text.Length > 0)
             {
-                List<Product> allNames = SourceData(Text).ToList();
+                List<Product> matchingProducts = SourceData(Text).ToList();
 
-                if (allNames.Any())
+                if (matchingProducts.Any())
                 {
                     ShowListBox();
                     // The grid height is fixed at 200, so the label is placed 200 below the grid's
                     // top.
                     _gridView.Height = 200;
                     _gridView.Width = Width;
-                    _gridView.DataSource = allNames;
+                    _gridView.DataSource = matchingProducts;
                     // Selects the first match, so Enter right after typing picks it.
                     _gridView.Rows[0].Selected = true;
 
