@@ -230,11 +230,11 @@ namespace Inwentaryzator.WinFormsGUI
 		    }
 		}
 
-        public InventoryVdc ShowChooseInventoryUnitPrice(List<InventoryRecordVdc> productInventoryVdc)
+        public InventoryVdc ShowChooseInventoryUnitPrice(List<InventoryRecordVdc> inventoryRecordVdcList)
         {
             using (var popupSelectProductInventoryForm = new ChooseInventoryRecordForm())
             {
-                popupSelectProductInventoryForm.InitData(productInventoryVdc);
+                popupSelectProductInventoryForm.InitData(inventoryRecordVdcList);
                 popupSelectProductInventoryForm.ShowDialog(this);
 
                 return popupSelectProductInventoryForm.GetSelectedUnitPrice();

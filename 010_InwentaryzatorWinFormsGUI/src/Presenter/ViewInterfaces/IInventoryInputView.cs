@@ -26,7 +26,7 @@ namespace Inwentaryzator.Presenter.ViewInterfaces
 
         InventoryVdc ShowChooseInventoryUnitPrice(ProductInventoryVDC productInventoryVdc);
 
-        InventoryVdc ShowChooseInventoryUnitPrice(List<InventoryRecordVdc> productInventoryVdc);
+        InventoryVdc ShowChooseInventoryUnitPrice(List<InventoryRecordVdc> inventoryRecordVdcList);
 
         void SetShowValue2(bool showValue2);
 
