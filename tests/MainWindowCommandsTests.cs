@@ -18,7 +18,7 @@ using Xunit;
 namespace Inwentaryzator.Tests
 {
     /// <summary>
-    /// The main window's menu commands (P10–P16) on a count of three products, one of them
+    /// The main window's menu commands on a count of three products, one of them
     /// ("123", Chleb) with a warehouse amount that differs.
     /// </summary>
     [Collection("Central server")]

@@ -1,5 +1,5 @@
 #!/bin/bash
-# Stand-in for the printer (P11: print the count): a private CUPS scheduler with one queue, TOFILE,
+# Stand-in for the printer (to print the count): a private CUPS scheduler with one queue, TOFILE,
 # whose backend writes each job to a file instead of paper.
 # Needs: apt-get install --no-install-recommends cups-daemon cups-client
 # Usage: source stubs/printer/cups-setup.sh BASE
